@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Dymodel;
 
 /// <summary>
 /// One robot portrait in the shooting HUD: health, frame colour, level badge, head sprite, ban

@@ -56,6 +56,7 @@ public class HorizontalHPSlider : MonoBehaviour
     {
         UpdateHP();
         UpdateDefenseLabel();
+        UpdateShieldStatus();
 
         UpdateMessage();
     }
@@ -258,6 +259,26 @@ public class HorizontalHPSlider : MonoBehaviour
             }
         }
         return -1;
+    }
+
+    private int m_shieldStatus;
+
+    /// <summary>
+    /// Sends UIBaseDefenceStatusEvent (504) when this base's invincibility buff comes or goes, so
+    /// BaseHPSlider turns its bar white and back.
+    /// </summary>
+    private void UpdateShieldStatus()
+    {
+        RobotUIData baseData = teamID == 1 ? m_data.robotsData[8] : m_data.robotsData[18];
+        int status = GetBuffIndexByKey(baseData, "基地永久无敌符") != -1 || GetBuffIndexByKey(baseData, "基地临时无敌符") != -1 ? 1 : 0;
+        if (status != m_shieldStatus)
+        {
+            m_shieldStatus = status;
+            UIBaseDefenceStatusEvent ev = new UIBaseDefenceStatusEvent();
+            ev.shieldTeamID = teamID;
+            ev.isShield = status;
+            ThreadPool.MainLoop.SendEvent(ev);
+        }
     }
     #endregion
 

@@ -209,6 +209,20 @@ public class RobotType
     /// </summary>
     public const byte ROBOT_BUT_BASE = 0xFE; //0xFE表示非基地类型机器人，用于UI刷一批机器人状态
     public const byte ROBOT_TYPE_ALL = 0xFF; //0xFF表示界面刷新基地状态
+
+    public const byte None = 0;
+    public const byte RobotInfantry = 1;
+    public const byte RobotHero = 2;
+    public const byte RobotEngineering = 3;
+    public const byte RobotSentry = 4;
+    public const byte RobotUnmanned = 5;
+
+    public const byte ROBOT_TYPE_INFANTRY = 1;
+    public const byte ROBOT_TYPE_HERO = 2;
+    public const byte ROBOT_TYPE_SAPPER = 3;
+    public const byte ROBOT_TYPE_SENTRY = 4;
+    public const byte ROBOT_TYPE_PLANE = 5;
+    public const byte ROBOT_TYPE_GUARD = 6;
 }
 
 // 设备类型定义

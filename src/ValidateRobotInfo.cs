@@ -143,7 +143,7 @@ public class ValidateRobotInfo : MonoBehaviour
         // sprite.
         if (m_data.robotsData[robotid].curHP == 0)
         {
-            switch ((RobotType)m_data.robotsData[robotid].robotType)
+            switch (m_data.robotsData[robotid].robotType)
             {
                 case RobotType.ROBOT_TYPE_HERO:
                     img_robotHead.spriteName = "Gray_hero_head";
@@ -168,7 +168,7 @@ public class ValidateRobotInfo : MonoBehaviour
 
         if (robotid < 10)
         {
-            switch ((RobotType)m_data.robotsData[robotid].robotType)
+            switch (m_data.robotsData[robotid].robotType)
             {
                 case RobotType.ROBOT_TYPE_HERO:
                     img_robotHead.spriteName = "Red_hero_head";
@@ -191,7 +191,7 @@ public class ValidateRobotInfo : MonoBehaviour
         }
         else
         {
-            switch ((RobotType)m_data.robotsData[robotid].robotType)
+            switch (m_data.robotsData[robotid].robotType)
             {
                 case RobotType.ROBOT_TYPE_HERO:
                     img_robotHead.spriteName = "Blue_hero_head";

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using System.Diagnostics;
 using UnityEngine;
 using UnityEngine.UI;
+using Debug = UnityEngine.Debug;
 
 
 

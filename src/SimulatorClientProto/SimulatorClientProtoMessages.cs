@@ -18,8 +18,8 @@ namespace SimulatorClientProto
         [global::System.Diagnostics.DebuggerNonUserCode]
         public static pbr::MessageDescriptor Descriptor
         {
-            // Index 15 must match this message's position in the file descriptor.
-            get { return SimulatorClientProtoReflection.Descriptor.MessageTypes[15]; }
+            // Index 0 must match this message's position in the file descriptor.
+            get { return SimulatorClientProtoReflection.Descriptor.MessageTypes[0]; }
         }
 
         [global::System.Diagnostics.DebuggerNonUserCode]
@@ -182,8 +182,8 @@ namespace SimulatorClientProto
         [global::System.Diagnostics.DebuggerNonUserCode]
         public static pbr::MessageDescriptor Descriptor
         {
-            // Index 16 must match this message's position in the file descriptor.
-            get { return SimulatorClientProtoReflection.Descriptor.MessageTypes[16]; }
+            // Index 1 must match this message's position in the file descriptor.
+            get { return SimulatorClientProtoReflection.Descriptor.MessageTypes[1]; }
         }
 
         [global::System.Diagnostics.DebuggerNonUserCode]

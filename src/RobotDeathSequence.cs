@@ -1,0 +1,7 @@
+//机器人死亡序列
+public class RobotDeathSequence
+{
+    public void Release()
+    {
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for NGUI's inventory sample InvDatabase: a list of item kinds on a scene object. Every enabled
+// database is listed in InvDatabase.list, in the order they were enabled.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InvDatabase : MonoBehaviour
+{
+    public List<InvBaseItem> items = new List<InvBaseItem>();
+
+    private static List<InvDatabase> s_databases = new List<InvDatabase>();
+
+    public static InvDatabase[] list
+    {
+        get { return s_databases.ToArray(); }
+    }
+
+    void OnEnable()
+    {
+        s_databases.Add(this);
+    }
+
+    void OnDisable()
+    {
+        s_databases.Remove(this);
+    }
+
+    // The item kind with this id from any enabled database, or null.
+    public static InvBaseItem FindByID(int id)
+    {
+        for (int i = 0; i < s_databases.Count; i++)
+        {
+            List<InvBaseItem> items = s_databases[i].items;
+            for (int j = 0; j < items.Count; j++)
+            {
+                if (items[j].id == id)
+                {
+                    return items[j];
+                }
+            }
+        }
+        return null;
+    }
+}
