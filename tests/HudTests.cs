@@ -120,7 +120,13 @@ public class HudTests
         Assert.Equal("1500", redBar.textBaseHP.text);
         Assert.Equal(redBar.spWhite, redBar.hpslider.sprite);
 
-        // the buff ends: the bar turns red again; a hit on the own base posts the message
+        // the buff ends: the bar turns red again; a hit on the own base posts the message (once
+        // 10 s have passed since the last one)
+        for (int i = 0; i < 10; i++)
+        {
+            Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = id == 8 ? 1500 : 200; });
+            Hud.Run(1f);
+        }
         Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = id == 8 ? 1000 : 200; });
         Hud.Run(0.1f);
         Assert.Equal(redBar.spRed, redBar.hpslider.sprite);
@@ -133,11 +139,14 @@ public class HudTests
     public void FixHPZeroShowsAnEmptyBar()
     {
         Hud.Start(3);
+        Hud.BaseSync((int id, ref RobotBaseSyncData b) => { b.type = 1; });
         Hud.FirstSync(4);
         Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = 100; });
         Hud.Run(0.1f);
+        Assert.Equal("100/0", Hud.One<HPEnerySlider>().txt_hp.text);
         Assert.Equal(0f, Hud.One<HPEnerySlider>().image_hp.fillAmount);
         Assert.Equal(0f, Hud.All<HorizontalHPSlider>().First().hpSlider.fillAmount);
+        Assert.Equal(0f, Hud.All<HeadShootInfo>().First().robotHP.fillAmount);
     }
 
     [Fact]
@@ -150,14 +159,14 @@ public class HudTests
         t.currentRound = 2;
         t.records[0] = 1;
         t.teamsInfo[0].score = 1;
-        t.teamsInfo[1].score = 0;
+        t.teamsInfo[1].score = 3;
         Encoding.UTF8.GetBytes("RedTeam").CopyTo(t.teamsInfo[0].team_name, 0);
         Hud.Post(ProtoDef.TeamNameAndLogoAck, t);
         Hud.Run(0.1f);
         Assert.Equal("2:06", Hud.One<GameTimeWidget>().time.text);
         DisplayRound rounds = Hud.One<DisplayRound>();
         Assert.Equal("1", rounds.redScoreText.text);
-        Assert.Equal("0", rounds.blueScoreText.text);
+        Assert.Equal("3", rounds.blueScoreText.text);
         Assert.Equal("2nd", rounds.curRoundText.text);
         string[] icons = rounds.roundArray.GetComponentsInChildren<UISprite>().Select(s => s.spriteName).ToArray();
         Assert.Equal(new[] { "victory_red", "game_battling" }, icons.Take(2));
@@ -174,7 +183,7 @@ public class HudTests
         Hud.Post(ProtoDef.TeamNameAndLogoAck, t);
         Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = id == 8 ? 1000 : 150; });
         EngineHost.SetKey(KeyCode.Tab, true);
-        Hud.Run(0.1f);
+        Hud.Run(0.2f);
         TabPanel tab = Hud.One<TabPanel>();
         Assert.True(tab.gameObject.activeInHierarchy);
         Assert.StartsWith("RedTeam", tab.redTeamLabel.text);
@@ -203,7 +212,8 @@ public class HudTests
             r.rtsDmgData.byattack = 40;
             r.rtsDmgData.byoverheat = 10;
         });
-        Hud.Run(0.1f);
+        EngineHost.SetKey(KeyCode.P, true);
+        Hud.Run(0.2f);
         string[] items = Hud.All<DeviceItem>().Select(d => d.txt_name.text + " " + d.spr_state.spriteName).ToArray();
         Assert.Equal(new[] { "装甲1 device_online", "装甲2 device_offline", "RFID1 device_offline", "WIFI1 device_online" }, items);
         HPDetailItem attack = Hud.All<HPDetailItem>().Single(i => i.hitLabel.text == "被攻击");
@@ -226,7 +236,7 @@ public class HudTests
 
         // below 20% the blood mask loops; above it stops
         Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = 30; });
-        Hud.Run(2f);
+        Hud.Run(1f);
         HitHintEffect mask = hint.transform.Find("HitBloodMask(Clone)").GetComponent<HitHintEffect>();
         Assert.True(mask.imgEffect.color.a > 0.2f);
         Hud.Sync((int id, ref RobotSyncData r) => { r.curhp = 150; });
@@ -305,7 +315,7 @@ public class HudTests
         rune.state = 2;
         Hud.Post(ProtoDef.RuneNotify, rune);
         Assert.Equal(new[] { "能量机关已激活", "敌方能量机关可激活" }, Hud.Messages());
-        Assert.Single(Hud.One<BattlePanel>().transform.GetComponentsInChildren<Transform>().Where(t => t.name == "RuneEffect(Clone)"));
+        Assert.Single(Hud.One<BattlePanel>().transform.GetComponentsInChildren<Transform>(), t => t.name == "RuneEffect(Clone)");
 
         AttackRuneStatusSyncData sync = Hud.Zero<AttackRuneStatusSyncData>();
         sync.attackRuneStatus[0].status = 3;

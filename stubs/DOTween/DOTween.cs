@@ -7,8 +7,8 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static bool useSafeMode = true;
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
+        internal static bool useSafeMode = true;
+        internal static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
 
         internal static List<Tween> s_tweens = new List<Tween>();
         private static DOTweenComponent s_driver;

@@ -16,7 +16,7 @@ namespace DG.Tweening
         internal bool m_started;
         internal float m_elapsed;
 
-        public bool active { get; internal set; } = true;
+        internal bool active = true;
 
         // Length of one loop, or of all loops (infinite if it loops forever).
         public float Duration(bool includeLoops = true)

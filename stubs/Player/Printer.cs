@@ -49,7 +49,7 @@ public static class Printer
             else if (c is UISprite)
             {
                 UISprite s = (UISprite)c;
-                sb.Append("  [" + s.spriteName + " fill " + Num(s.fillAmount) + " " + Col(s.color) + "]");
+                sb.Append("  [" + (string.IsNullOrEmpty(s.spriteName) ? "none" : s.spriteName) + " fill " + Num(s.fillAmount) + " " + Col(s.color) + "]");
             }
             else if (c is UnityEngine.UI.Image)
             {
@@ -152,7 +152,7 @@ public static class Printer
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         if (v is Delegate)
             return "delegate " + ((Delegate)v).Method.Name;
-        if (depth >= 2)
+        if (depth >= 3)
             return "{" + v.GetType().Name + "}";
         if (v is IEnumerable)
         {
@@ -183,7 +183,7 @@ public static class Printer
             {
             }
         }
-        return "{" + string.Join(", ", parts) + "}";
+        return parts.Count == 0 ? v.GetType().Name : "{" + string.Join(", ", parts) + "}";
     }
 
     static string Num(double d)

@@ -81,7 +81,7 @@ public static class Program
                 Need(w, 2, "press <KeyCode>");
                 KeyCode key = Key(w[1]);
                 EngineHost.SetKey(key, true);
-                EngineHost.RunFrame(FrameTime);
+                Frame();
                 EngineHost.SetKey(key, false);
                 break;
             case "hold":
@@ -97,7 +97,7 @@ public static class Program
                 break;
             case "axis":
                 Need(w, 3, "axis <name> <value>");
-                EngineHost.SetAxis(w[1], Number(w[2], "axis <name> <value>"));
+                EngineHost.SetAxis(Rest(line, 1, 1), Number(w[w.Length - 1], "axis <name> <value>"));
                 break;
             case "click":
                 Need(w, 2, "click <path>");
@@ -120,7 +120,22 @@ public static class Program
             default:
                 throw new ArgumentException("unknown command '" + cmd + "'; commands: wait, press, hold, release, mouse, axis, click, select, show, inspect, scene, quit");
         }
+        Frame();
+    }
+
+    // One frame. When a script loaded another scene during it, one more, so that the new scene has had its first
+    // frame (Start, Update) before the next command, as Unity's first frame of a scene has before it is drawn.
+    static void Frame()
+    {
+        HashSet<GameObject> before = new HashSet<GameObject>(EngineHost.Roots);
         EngineHost.RunFrame(FrameTime);
+        bool gone = false, added = false;
+        foreach (GameObject go in before)
+            gone |= go == null;
+        foreach (GameObject go in EngineHost.Roots)
+            added |= !before.Contains(go);
+        if (gone && added)
+            EngineHost.RunFrame(FrameTime);
     }
 
     // Runs frames at 60 a second, paced against the wall clock.
