@@ -41,9 +41,11 @@ public class NetworkTests
         EngineHost.RunFrame(1f / 60);
     }
 
+    // A click, then two frames: what it opens starts (and registers its buttons) a frame later.
     private static void Click(string path)
     {
         EngineHost.Click(EngineHost.FindPath(path));
+        EngineHost.RunFrame(1f / 60);
         EngineHost.RunFrame(1f / 60);
     }
 
