@@ -1,9 +1,11 @@
 // Helpers for the HUD tests: a fresh ClientUI logged in as one robot, protocol messages posted to
-// MainLoop as the robot-gate link posts them, frames, and the widgets.
+// MainLoop as the robot-gate link posts them, frames, the widgets, and what the client sends.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using UnityEngine;
 
@@ -115,6 +117,28 @@ public static class Hud
             throw new Exception("no object " + path);
         }
         return go;
+    }
+
+    // Plays the server on 127.0.0.1:15863 while act runs: the robot-gate worker learns the address
+    // first, then the next count messages the client sends are decoded, in order (5 s at most).
+    public static List<object> Sent(int count, Action act)
+    {
+        List<object> sent = new List<object>();
+        using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 15863)))
+        {
+            udp.Client.ReceiveTimeout = 5000;
+            SetServerIPEevent ip = new SetServerIPEevent();
+            ip.IpAddress = "127.0.0.1";
+            ThreadPool.RMRobotGateLoop.PostEvent(ip);
+            act();
+            while (sent.Count < count)
+            {
+                IPEndPoint from = null;
+                byte[] datagram = udp.Receive(ref from);
+                sent.Add(ProtoManager.BytesToStruct(datagram, 2, ProtoDef.GetType(datagram[0] | datagram[1] << 8)));
+            }
+        }
+        return sent;
     }
 
     // The texts in the message widget, oldest first.

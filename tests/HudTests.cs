@@ -1,6 +1,8 @@
 // Issues 5 and 6: the HUD in scene ClientUI, logged in as a robot. Each test posts the server's
-// messages to MainLoop as the robot-gate link does, runs frames and reads what the widgets show.
-// Then the rules of LanguageManager and BuffConfig.
+// messages to MainLoop as the robot-gate link does, runs frames and reads what the widgets show
+// (and, playing the server on loopback, what the client sends). Then the rules of LanguageManager and BuffConfig.
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -78,6 +80,7 @@ public class HudTests
         Assert.Equal("蓝方1号", ident.textRobotID.text);
         Assert.Equal("角色:英雄", ident.textRobotType.text);
         Assert.Equal("hp_fill_blue", Hud.One<HPEnerySlider>().image_hp.spriteName);
+        Assert.Equal(0f, Hud.One<RobotInfo>().ExpSlider.fillAmount);
     }
 
     [Fact]
@@ -188,6 +191,7 @@ public class HudTests
         Assert.True(tab.gameObject.activeInHierarchy);
         Assert.StartsWith("RedTeam", tab.redTeamLabel.text);
         Assert.Equal("2", tab.redScore.text);
+        Assert.Equal("0", tab.blueScore.text);
         Assert.Equal("1000/2000", tab.redBaseHPLabel.text);
         TabRobotInfo row = Hud.All<TabRobotInfo>().Single(r => r.robotid == 3);
         Assert.Equal("150/200", row.txt_hp.text);
@@ -420,8 +424,110 @@ public class HudTests
         Press(KeyCode.Alpha1);
         Assert.Equal(0, Hud.Data.gunType);
 
-        Hud.Run(1f);
-        Assert.NotEqual("", panel.textfps.text);
+        // the FPS label is frames over real time, refreshed once 0.5 s of real time has passed
+        System.Threading.Thread.Sleep(600);
+        EngineHost.RunFrame(0.02f);
+        Assert.True(float.Parse(panel.textfps.text, CultureInfo.InvariantCulture) > 0f);
+    }
+
+    [Fact]
+    public void VersionQueryIsAnswered()
+    {
+        Match(3);
+        Hud.Data.Version = 7;
+        List<object> sent = Hud.Sent(1, () => Hud.Post(ProtoDef.ClientVersionQuery, Hud.Zero<ClientVersionQuery>()));
+        Assert.Equal(new object[] { new ClientVersion { version = 7 } }, sent);
+    }
+
+    [Fact]
+    public void DronePanelsAndTheAttackRequest()
+    {
+        Hud.Start(6);
+        Hud.BaseSync((int id, ref RobotBaseSyncData b) => { b.type = (byte)(id == 6 ? 5 : 1); });
+        Hud.FirstSync(4);
+        AirplaneWidget widget = Hud.One<AirplaneWidget>();
+        AirplaneStatusNotify n = Hud.Zero<AirplaneStatusNotify>();
+        n.robotid = 6;
+        n.curStatus = 1;
+        n.curEnery = 40;
+        Hud.Post(ProtoDef.AirplaneStatusInfo, n);
+        Hud.Run(0.1f);
+        Assert.Equal("40/100", widget.GetComponentInChildren<AirplaneEnery>().textEnery.text);
+
+        // another robot's status is ignored; status 3 is the attack panel
+        n.robotid = 4;
+        n.curStatus = 3;
+        Hud.Post(ProtoDef.AirplaneStatusInfo, n);
+        Hud.Run(0.1f);
+        Assert.NotNull(widget.GetComponentInChildren<AirplaneEnery>());
+        n.robotid = 6;
+        n.curAttackBullets = 250;
+        n.curShoorTime = 3;
+        n.fixShootTime = 10;
+        Hud.Post(ProtoDef.AirplaneStatusInfo, n);
+        Hud.Run(0.1f);
+        AirplaneBullet attack = widget.GetComponentInChildren<AirplaneBullet>();
+        Assert.Equal("250/500", attack.text_bulletNum.text);
+        Assert.Equal("7", attack.text_time.text);
+
+        // status 2: H asks the server for the attack
+        n.curStatus = 2;
+        Hud.Post(ProtoDef.AirplaneStatusInfo, n);
+        Hud.Run(0.1f);
+        Assert.Null(widget.GetComponentInChildren<AirplaneBullet>());
+        List<object> sent = Hud.Sent(1, () =>
+        {
+            EngineHost.SetKey(KeyCode.H, true);
+            EngineHost.RunFrame(0.02f);
+            EngineHost.SetKey(KeyCode.H, false);
+            EngineHost.RunFrame(0.02f);
+        });
+        Assert.Equal(new object[] { new AirplaneCtrlReq { robotid = 6, controlCode = 1 } }, sent);
+    }
+
+    [Fact]
+    public void SupplyButtonsRequestBullets()
+    {
+        Match(3);
+        BattlePanel panel = Hud.One<BattlePanel>();
+        EngineHost.SetKey(KeyCode.O, true);
+        EngineHost.RunFrame(0.02f);
+        EngineHost.SetKey(KeyCode.O, false);
+        SupplyStatusSync s = Hud.Zero<SupplyStatusSync>();
+        s.supplyId = 32;
+        s.connect = 1;
+        s.usableBullets = 150;
+        Hud.Post(ProtoDef.UpdateSupplyDataSync, s);
+        s.supplyId = 33;
+        s.rfid_robotIdArr = new byte[] { 3, 0, 0, 0, 0, 0, 0, 0 };
+        Hud.Post(ProtoDef.UpdateSupplyDataSync, s);
+        Hud.Run(0.1f);
+        Assert.Equal("150", Hud.One<SupplyMiddle>().middle_leftBulletsLabel.text);
+        SupplyUIItem left = Hud.All<SupplyUIItem>().Single(i => i.itemstate == SupplyUIItem.ItemState.left);
+        SupplyUIItem right = Hud.All<SupplyUIItem>().Single(i => i.itemstate == SupplyUIItem.ItemState.right);
+        // station 33 sees the robot: 50 and 100 open, 200 greyed for 150 bullets
+        Assert.Equal("supply_robot_light", right.sp_robot.spriteName);
+        Assert.Equal(UIButtonColor.State.Normal, right.btn_add100.state);
+        Assert.Equal(UIButtonColor.State.Disabled, right.btn_add200.state);
+        // station 32 does not: only the forced-supply button, which opens what the stock covers
+        Assert.Equal(UIButtonColor.State.Disabled, left.btn_add50.state);
+        EngineHost.Click(left.btn_compel.gameObject);
+        EngineHost.RunFrame(0.02f);
+        Assert.Equal(UIButtonColor.State.Normal, left.btn_add100.state);
+        Assert.Equal(UIButtonColor.State.Disabled, left.btn_add200.state);
+
+        List<object> sent = Hud.Sent(2, () =>
+        {
+            EngineHost.Click(left.btn_add200.gameObject);
+            EngineHost.Click(left.btn_add100.gameObject);
+            EngineHost.RunFrame(0.02f);
+        });
+        Assert.Equal(new object[]
+        {
+            new SupplyControl_FreedBullets { robotid = 3, supplyId = 1, bulletsNum = 100 },
+            new SupplyControl_Export { robotid = 3, supplyId = 1, command = 1 },
+        }, sent);
+        Assert.False(panel.supplyPanel.activeSelf);
     }
 
     [Fact]

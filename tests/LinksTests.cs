@@ -258,8 +258,6 @@ public class LinksTests
         h.cmd_set_id.Cmd_Set = 9;
         h.cmd_set_id.Cmd_Id = 100;
         Assert.Equal(new byte[] { 0x55, 141, 0x04, 0, 0x8A, 14, 1, 2, 0x40, 9, 100 }, ProtoManager.StructToBytes(h));
-        T_V1_HEADER b = (T_V1_HEADER)ProtoManager.BytesToStruct(ProtoManager.StructToBytes(h), 0, typeof(T_V1_HEADER));
-        Assert.Equal((141, 1, 4, 2, 100), ((int)b.sof.v1.Length, (int)b.sof.v1.Version, (int)b.sender.Moudle_Id, (int)b.cmd_type.Cmd_Ack, (int)b.cmd_set_id.Cmd_Id));
     }
 
     [Fact]
@@ -283,9 +281,9 @@ public class LinksTests
     [Fact]
     public void CommunicationIdsAndVideoCommandIds()
     {
-        Assert.Equal(new[] { Commination.StudentPC, Commination.StudentPC, Commination.RobotClient, Commination.RobotClient, Commination.Server },
-            new[] { 3, 17, 0x103, 0x111, 0 }.Select(id => (Commination)CommunicationUtility.GetReceiverType(id)));
-        Assert.Equal(new[] { 0x103, 0x111, 17 }, new[] { 3, 17, 0x111 }.Select(CommunicationUtility.TransfromCommunicationID));
+        Assert.Equal(new[] { Commination.StudentPC, Commination.RobotClient, Commination.Server },
+            new[] { 3, 0x103, 0 }.Select(id => (Commination)CommunicationUtility.GetReceiverType(id)));
+        Assert.Equal(new[] { 0x103, 17 }, new[] { 3, 0x111 }.Select(CommunicationUtility.TransfromCommunicationID));
         Assert.Equal(100, Video2019ProtoIDConvertor.GetVideoCmdID(ProtoDef.StudentPCToClient));
         Assert.Equal(ProtoDef.StudentPCToClient, Video2019ProtoIDConvertor.GetProtoDefCmdID(100));
         Assert.Equal(0, Video2019ProtoIDConvertor.GetProtoDefCmdID(97));

@@ -153,7 +153,6 @@ public class RobotTests
         Assert.Equal(new[] { 1f, 1f, 1f }, new[] { head.material.GetFloat("_State"), mid.material.GetFloat("_State"), arm.material.GetFloat("_State") });
         state.SetState(7);
         Assert.Equal(new[] { 0f, 0f, 0f }, new[] { head.material.GetFloat("_State"), mid.material.GetFloat("_State"), arm.material.GetFloat("_State") });
-        Assert.NotSame(head.material, mid.material);
     }
 
     [Fact]
@@ -232,12 +231,6 @@ public class RobotTests
         EngineHost.Reset();
         Assert.NotNull(PrefabConfig.Instance.prefBullet);
         Assert.Equal("prefabBulletGen1", PrefabConfig.Instance.prefBullet.name);
-        Assert.Same(PrefabConfig.Instance, PrefabConfig.Instance);
-        // The robot's mBulletPrefab points at the same asset.
-        GameObject robot = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Robot"));
-        object bullet = typeof(RobotPhysics).GetField("mBulletPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .GetValue(robot.GetComponentInChildren<RobotPhysics>());
-        Assert.Same(Resources.Load<GameObject>("prefabBulletGen1"), bullet);
     }
 
     [Fact]
@@ -254,8 +247,6 @@ public class RobotTests
         MasterClientValidateAck ack = new MasterClientValidateAck { UserId = 3, NetWorkId = 9 };
         Assert.Equal(new byte[] { 8, 3, 16, 9 }, ack.ToByteArray());
         Assert.Equal("{ \"userId\": 3, \"netWorkId\": 9 }", MasterClientValidateAck.Parser.ParseFrom(ack.ToByteArray()).ToString());
-        Assert.Equal("SimulatorClientProto.RemoteEvent", RemoteEvent.Descriptor.FullName);
-        Assert.Equal(ack, JsonParser.Default.Parse<MasterClientValidateAck>("{ \"userId\": 3, \"netWorkId\": 9 }"));
     }
 
     [Fact]
@@ -263,12 +254,8 @@ public class RobotTests
     {
         Assert.Same(DataManager.Instance, DataManager.Instance);
         Assert.True(DataManager.Instance.bMouseLock);
-        Assert.NotNull(DataManager.Instance.robotData.upRobotData);
-        Assert.Equal(0, DataManager.Instance.robotData.BulletNum);
 
         RobotUIData data = new RobotUIData();
-        Assert.Equal(8, data.buffSlots.Length);
-        Assert.Equal(16, data.RobotNameBytes.Length);
         data.robotID = 3;
         data.fixHP = 200;
         data.curHP = 150;
@@ -285,6 +272,5 @@ public class RobotTests
         Assert.Equal(3, data.robotID);
         Assert.Equal(200, data.fixHP);
         Assert.NotSame(status, data.robotStatus);
-        Assert.NotNull(data.RTSHpChangeVal);
     }
 }

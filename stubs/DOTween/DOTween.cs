@@ -1,5 +1,4 @@
 // Stand-in for DOTween's DOTween class (DG.Tweening): settings, tween creation and the list of playing tweens.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,16 +6,12 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        internal static bool useSafeMode = true;
-        internal static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-
-        internal static List<Tween> s_tweens = new List<Tween>();
+        private static List<Tween> s_tweens = new List<Tween>();
         private static DOTweenComponent s_driver;
 
-        public static void Init(bool recycleAllByDefault = false, bool useSafeMode = true, LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly)
+        // Makes the driver; tweens always play as the project's options ask (no recycling, safe mode, errors only).
+        public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour)
         {
-            DOTween.useSafeMode = useSafeMode;
-            DOTween.logBehaviour = logBehaviour;
             EnsureDriver();
         }
 
@@ -59,19 +54,16 @@ namespace DG.Tweening
             return from + d;
         }
 
-        // Kills every playing tween whose target is this object; returns how many.
-        internal static int KillByTarget(object target, bool complete)
+        // Kills every playing tween whose target is this object.
+        internal static void KillByTarget(object target, bool complete)
         {
-            int count = 0;
             foreach (Tween t in s_tweens.ToArray())
             {
                 if (t.m_target == target)
                 {
                     t.Kill(complete);
-                    count++;
                 }
             }
-            return count;
         }
 
         internal static T Add<T>(T t) where T : Tween
@@ -86,41 +78,12 @@ namespace DG.Tweening
             s_tweens.Remove(t);
         }
 
-        // Plays every tween for one frame; one that fails or whose target was destroyed is killed in safe mode.
+        // Plays every tween for one frame; one that completes, or whose target was destroyed, is killed.
         internal static void Update(float deltaTime)
         {
             foreach (Tween t in s_tweens.ToArray())
             {
-                if (!t.active || t.m_isSequenced)
-                {
-                    continue;
-                }
-                if (t.m_target is UnityEngine.Object o && o == null)
-                {
-                    t.Kill();
-                    continue;
-                }
-                bool playing;
-                if (useSafeMode)
-                {
-                    try
-                    {
-                        playing = t.Advance(deltaTime);
-                    }
-                    catch (Exception e)
-                    {
-                        if (logBehaviour != LogBehaviour.ErrorsOnly)
-                        {
-                            Debug.LogWarning("DOTween: a tween failed and was killed: " + e.Message);
-                        }
-                        playing = false;
-                    }
-                }
-                else
-                {
-                    playing = t.Advance(deltaTime);
-                }
-                if (!playing)
+                if (t.m_target is UnityEngine.Object o && o == null || !t.Advance(deltaTime))
                 {
                     t.Kill();
                 }
@@ -128,17 +91,9 @@ namespace DG.Tweening
         }
 
         // The driver object ends with its scene; its tweens end with it.
-        internal static void DriverDestroyed(DOTweenComponent driver)
+        internal static void DriverDestroyed()
         {
-            if (s_driver != driver)
-            {
-                return;
-            }
             s_driver = null;
-            foreach (Tween t in s_tweens)
-            {
-                t.active = false;
-            }
             s_tweens.Clear();
         }
 

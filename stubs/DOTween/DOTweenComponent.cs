@@ -13,7 +13,7 @@ namespace DG.Tweening
 
         void OnDestroy()
         {
-            DOTween.DriverDestroyed(this);
+            DOTween.DriverDestroyed();
         }
     }
 }

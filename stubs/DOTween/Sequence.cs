@@ -36,7 +36,6 @@ namespace DG.Tweening
         public Sequence Insert(float atPosition, Tween t)
         {
             DOTween.Remove(t);
-            t.m_isSequenced = true;
             Entry e = new Entry();
             e.tween = t;
             e.start = atPosition;
@@ -99,16 +98,7 @@ namespace DG.Tweening
             {
                 return;
             }
-            float local = pos - e.start;
-            if (local < 0f)
-            {
-                local = 0f;
-            }
-            if (local > e.end - e.start)
-            {
-                local = e.end - e.start;
-            }
-            e.tween.Goto(local);
+            e.tween.Goto(System.Math.Max(0f, pos - e.start));
         }
     }
 }

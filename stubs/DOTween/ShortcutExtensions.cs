@@ -42,26 +42,17 @@ namespace DG.Tweening
                 y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration).SetTarget(target);
         }
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            return FadeGraphic(target, endValue, duration);
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
-        {
-            return FadeGraphic(target, endValue, duration);
-        }
-
-        // Kills the component's tweens; complete: shows their end first. Returns how many were killed.
-        public static int DOKill(this Component target, bool complete = false)
-        {
-            return DOTween.KillByTarget(target, complete);
-        }
-
-        private static Tweener FadeGraphic(Graphic target, float endValue, float duration)
+        // Fades an Image's or a Text's alpha.
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return DOTween.To(() => target.color.a,
                 a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration).SetTarget(target);
+        }
+
+        // Kills the component's tweens; complete: shows their end first.
+        public static void DOKill(this Component target, bool complete = false)
+        {
+            DOTween.KillByTarget(target, complete);
         }
     }
 }

@@ -12,33 +12,22 @@ namespace DG.Tweening
         internal Ease m_ease = Ease.OutQuad;
         internal bool m_isRelative;
         internal object m_target;
-        internal bool m_isSequenced;              // played by a Sequence, not by the driver
         internal bool m_started;
         internal float m_elapsed;
 
-        internal bool active = true;
-
-        // Length of one loop, or of all loops (infinite if it loops forever).
-        public float Duration(bool includeLoops = true)
+        // Length of all loops (infinite if it loops forever).
+        public float Duration()
         {
-            if (!includeLoops)
-            {
-                return m_duration;
-            }
             return m_loops < 0 ? float.PositiveInfinity : m_duration * m_loops;
         }
 
+        // complete: shows the end first (not for infinite loops).
         public void Kill(bool complete = false)
         {
-            if (!active)
-            {
-                return;
-            }
             if (complete && m_loops >= 0)
             {
                 Goto(Duration());
             }
-            active = false;
             DOTween.Remove(this);
         }
 
@@ -59,20 +48,14 @@ namespace DG.Tweening
                 m_started = true;
                 Startup();
             }
-            int loop = 0;
-            float pos = m_duration;
-            if (m_duration > 0f)
+            int loop = (int)(time / m_duration);
+            float pos = time - loop * m_duration;
+            if (m_loops >= 0 && loop >= m_loops)
             {
-                loop = (int)(time / m_duration);
-                pos = time - loop * m_duration;
-                int lastLoop = m_loops < 0 ? int.MaxValue : Math.Max(m_loops, 1) - 1;
-                if (loop > lastLoop)
-                {
-                    loop = lastLoop;
-                    pos = m_duration;
-                }
+                loop = m_loops - 1;
+                pos = m_duration;
             }
-            float t = m_duration > 0f ? pos / m_duration : 1f;
+            float t = pos / m_duration;
             if (m_loopType == LoopType.Yoyo && loop % 2 == 1)
             {
                 t = 1f - t;

@@ -18,9 +18,9 @@ namespace DG.Tweening
         }
 
         // The end value is added to the start value.
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
+        public static T SetRelative<T>(this T t) where T : Tween
         {
-            t.m_isRelative = isRelative;
+            t.m_isRelative = true;
             return t;
         }
 

@@ -12,24 +12,12 @@ public class EventDelegate
         m_callback = call;
     }
 
-    public void Execute()
-    {
-        if (m_callback != null)
-        {
-            m_callback();
-        }
-    }
-
     // Runs every delegate of the list in order.
     public static void Execute(List<EventDelegate> list)
     {
-        if (list == null)
+        foreach (EventDelegate d in list.ToArray())
         {
-            return;
-        }
-        for (int i = 0; i < list.Count; i++)
-        {
-            list[i].Execute();
+            d.m_callback();
         }
     }
 }

@@ -9,9 +9,7 @@ public class InvBaseItem
         Shield,
         Head,
         Body,
-        Hands,
         Feet,
-        Trinket,
     }
 
     public int id;

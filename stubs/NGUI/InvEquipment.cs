@@ -11,16 +11,12 @@ public class InvEquipment : MonoBehaviour
         get { return m_items; }
     }
 
-    // Puts the item in its slot and gives back the one it replaced (the item itself if it has no slot).
+    // Puts the item in its slot and gives back the one it replaced.
     public InvGameItem Equip(InvGameItem item)
     {
-        InvBaseItem.Slot slot = item.baseItem.slot;
-        if (slot == InvBaseItem.Slot.None)
-        {
-            return item;
-        }
-        InvGameItem previous = m_items[(int)slot];
-        m_items[(int)slot] = item;
+        int slot = (int)item.baseItem.slot;
+        InvGameItem previous = m_items[slot];
+        m_items[slot] = item;
         return previous;
     }
 }

@@ -33,14 +33,4 @@ public class InvGameItem
     {
         get { return m_baseItem; }
     }
-
-    public string name
-    {
-        get { return quality + " " + m_baseItem.name + " (level " + itemLevel + ")"; }
-    }
-
-    public override string ToString()
-    {
-        return name;
-    }
 }

@@ -4,10 +4,6 @@ public static class NGUITools
     // Random integer from min to max, both included.
     public static int RandomRange(int min, int max)
     {
-        if (min == max)
-        {
-            return min;
-        }
         return UnityEngine.Random.Range(min, max + 1);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIButtonColor: a button's state, shown by tinting the widget on the same object
-// (disabled gets disabledColor, every other state the widget's own colour).
+// (disabled is grey, normal the widget's own colour).
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -7,12 +7,8 @@ public class UIButtonColor : MonoBehaviour
     public enum State
     {
         Normal,
-        Hover,
-        Pressed,
         Disabled,
     }
-
-    public Color disabledColor = Color.grey;
 
     private State m_state = State.Normal;
     private bool m_hasDefault;
@@ -34,7 +30,7 @@ public class UIButtonColor : MonoBehaviour
                 m_defaultColor = widget.color;
                 m_hasDefault = true;
             }
-            widget.color = value == State.Disabled ? disabledColor : m_defaultColor;
+            widget.color = value == State.Disabled ? Color.gray : m_defaultColor;
         }
     }
 }

@@ -18,20 +18,14 @@ public class UIPopupList : MonoBehaviour
     }
 
     // Selects the item; onChange runs only when the selection changes.
-    public void Set(string value, bool notify = true)
+    public void Set(string value)
     {
         if (m_value == value)
         {
             return;
         }
         m_value = value;
-        if (textLabel != null)
-        {
-            textLabel.text = value;
-        }
-        if (notify)
-        {
-            EventDelegate.Execute(onChange);
-        }
+        textLabel.text = value;
+        EventDelegate.Execute(onChange);
     }
 }

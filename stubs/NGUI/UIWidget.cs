@@ -13,7 +13,7 @@ public class UIWidget : MonoBehaviour
     }
 
     // Snaps the widget onto whole pixels.
-    public virtual void MakePixelPerfect()
+    public void MakePixelPerfect()
     {
         Vector3 pos = transform.localPosition;
         transform.localPosition = new Vector3(Mathf.Round(pos.x), Mathf.Round(pos.y), Mathf.Round(pos.z));

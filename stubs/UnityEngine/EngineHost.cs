@@ -13,7 +13,6 @@ namespace UnityEngine
         // Destroys every object now and forgets the frame state, input and loaded assets.
         public static void Reset()
         {
-            World.Persistent.Clear();
             DestroyScene();
             World.Pending.Clear();
             World.PendingScene = null;
@@ -24,24 +23,17 @@ namespace UnityEngine
             Input.Axes.Clear();
             Time.time = 0f;
             Time.deltaTime = 0f;
-            Time.frameCount = 0;
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;
         }
 
-        // Now: destroys the scene's objects (not those kept by DontDestroyOnLoad), instantiates the scene's roots.
+        // Now: destroys the scene's objects, instantiates the scene's roots.
         public static void LoadScene(string name)
         {
             DestroyScene();
             foreach (string path in Scenes[name])
             {
-                GameObject prefab = Resources.Load<GameObject>(path);
-                if (prefab == null)
-                {
-                    Debug.LogError("scene " + name + ": no prefab " + path);
-                    continue;
-                }
-                World.Instantiate(prefab, null, true, false);
+                World.Instantiate(Resources.Load<GameObject>(path), null, true, false);
             }
         }
 
@@ -49,10 +41,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in World.Roots.ToArray())
             {
-                if (!World.Persistent.Contains(go))
-                {
-                    World.DestroyNow(go);
-                }
+                World.DestroyNow(go);
             }
         }
 
@@ -62,7 +51,6 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Time.frameCount++;
             List<GameObject> objects = World.AllObjects();
             List<Rigidbody> bodies = objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody>()).ToList();
             List<(Vector3, Quaternion)> poses = bodies.Select(rb => rb.Step(deltaTime)).ToList();

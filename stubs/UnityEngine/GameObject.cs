@@ -2,6 +2,7 @@
 // activation (Awake/OnEnable/OnDisable), lookups in the hierarchy.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,10 +12,6 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         private readonly Transform m_Transform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, true)
         {
@@ -49,21 +46,9 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (m_ActiveSelf == value)
-            {
-                return;
-            }
             bool was = activeInHierarchy;
             m_ActiveSelf = value;
-            bool now = activeInHierarchy;
-            if (!was && now)
-            {
-                World.Activate(this);
-            }
-            else if (was && !now)
-            {
-                World.Deactivate(this);
-            }
+            World.ActiveChanged(this, was);
         }
 
         public T AddComponent<T>() where T : Component
@@ -71,68 +56,39 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
             if (c is MonoBehaviour mb && !m_IsAsset && activeInHierarchy)
             {
-                mb.m_Awoken = true;
-                World.Send(mb, "Awake");
-                if (mb.enabled && !mb.m_OnEnabled && activeInHierarchy)
-                {
-                    mb.m_OnEnabled = true;
-                    World.Send(mb, "OnEnable");
-                }
+                World.Wake(mb);
             }
             return c;
         }
 
         public T GetComponent<T>()
         {
-            foreach (Component c in m_Components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default(T);
+            return m_Components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
+            return m_Components.Find(type.IsInstanceOfType);
         }
 
         public T[] GetComponents<T>()
         {
-            var list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
+            return m_Components.OfType<T>().ToArray();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentsInChildren<T>().FirstOrDefault();
         }
 
         // Depth first from this object; only active objects unless includeInactive.
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -153,42 +109,10 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    T c = t.gameObject.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
-        }
-
-        // An active scene object by name, or by path "a/b" when the name holds a '/'.
+        // An active scene object by name.
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-            foreach (GameObject go in World.AllObjects())
-            {
-                if (go.activeInHierarchy && go.name == parts[0])
-                {
-                    if (parts.Length == 1)
-                    {
-                        return go;
-                    }
-                    Transform t = go.transform.Find(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-            }
-            return null;
+            return World.AllObjects().Find(go => go.activeInHierarchy && go.name == name);
         }
     }
 
@@ -207,19 +131,9 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        public T GetComponentInChildren<T>()
         {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
+            return m_GameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -229,7 +143,15 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            return m_GameObject.GetComponentInParent<T>();
+            for (Transform t = transform; t != null; t = t.m_Parent)
+            {
+                T c = t.gameObject.GetComponent<T>();
+                if (c != null && t.gameObject.activeInHierarchy)
+                {
+                    return c;
+                }
+            }
+            return default(T);
         }
     }
 
@@ -246,22 +168,16 @@ namespace UnityEngine
             }
             set
             {
-                if (m_Enabled == value)
-                {
-                    return;
-                }
                 m_Enabled = value;
-                if (this is MonoBehaviour mb && mb.m_Awoken && !m_Destroyed && !gameObject.m_IsAsset && gameObject.activeInHierarchy)
+                if (this is MonoBehaviour mb && mb.m_Awoken && gameObject.activeInHierarchy)
                 {
-                    if (value && !mb.m_OnEnabled)
+                    if (value)
                     {
-                        mb.m_OnEnabled = true;
-                        World.Send(mb, "OnEnable");
+                        World.Wake(mb);
                     }
-                    else if (!value && mb.m_OnEnabled)
+                    else
                     {
-                        mb.m_OnEnabled = false;
-                        World.Send(mb, "OnDisable");
+                        World.Sleep(mb);
                     }
                 }
             }

@@ -24,9 +24,7 @@ namespace UnityEngine
         private static readonly Stopwatch s_clock = Stopwatch.StartNew();
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
     }
 
@@ -42,8 +40,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return Up.Contains(key); }
         public static bool GetMouseButton(int button) { return Held.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return Down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return Up.Contains(KeyCode.Mouse0 + button); }
 
         public static float GetAxis(string axisName)
         {
@@ -52,28 +48,16 @@ namespace UnityEngine
         }
     }
 
+    // The keys the scripts read; mouse buttons follow Mouse0 in order.
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-        Quote = 39, Comma = 44, Minus = 45, Period = 46, Slash = 47,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Semicolon = 59, Equals = 61, LeftBracket = 91, Backslash = 92, RightBracket = 93, BackQuote = 96,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-        KeypadPeriod, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, F13, F14, F15,
-        Numlock = 300, CapsLock, ScrollLock, RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-        RightCommand, LeftCommand, LeftWindows, RightWindows, AltGr, Help = 315, Print, SysReq, Break, Menu,
-        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+        Tab, Escape, Alpha1, Alpha2, A, D, H, L, O, P, S, W, F1, LeftControl, Mouse0, Mouse1, Mouse2
     }
 
     public enum CursorLockMode
     {
-        None = 0,
-        Locked = 1,
-        Confined = 2
+        None,
+        Locked
     }
 
     public static class Cursor
@@ -98,28 +82,21 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute
+    public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
@@ -166,7 +143,7 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             name = source.name;
             foreach (KeyValuePair<string, float> p in source.m_Floats)
@@ -208,11 +185,6 @@ namespace UnityEngine
                     m_SharedMaterial = m_Own;
                 }
                 return m_Own;
-            }
-            set
-            {
-                m_SharedMaterial = value;
-                m_Own = value;
             }
         }
     }

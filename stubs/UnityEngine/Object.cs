@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -15,11 +14,6 @@ namespace UnityEngine
         internal bool m_Destroyed;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
 
         private static bool IsNull(Object o)
         {
@@ -51,22 +45,13 @@ namespace UnityEngine
             return World.Instantiate(original, null, true, true);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return World.Instantiate(original, parent, false, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object
         {
             return World.Instantiate(original, parent, worldPositionStays, true);
         }
 
-        public static void Destroy(Object obj)
-        {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
+        // At the end of the frame, or t seconds later.
+        public static void Destroy(Object obj, float t = 0f)
         {
             if ((object)obj != null)
             {
@@ -74,29 +59,9 @@ namespace UnityEngine
             }
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            World.Persistent.Add(go.transform.root.gameObject);
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in World.AllObjects())
-            {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.m_Components)
-                {
-                    if (c is T t)
-                    {
-                        return t;
-                    }
-                }
-            }
-            return null;
+            return World.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.m_Components).OfType<T>().FirstOrDefault();
         }
     }
 
@@ -105,7 +70,6 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> Roots = new List<GameObject>();
         public static readonly List<KeyValuePair<Object, float>> Pending = new List<KeyValuePair<Object, float>>();
-        public static readonly HashSet<GameObject> Persistent = new HashSet<GameObject>();
         public static string PendingScene;
 
         private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
@@ -137,7 +101,7 @@ namespace UnityEngine
             MethodInfo m;
             if (!s_methods.TryGetValue((type, message), out m))
             {
-                for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     m = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 }
@@ -157,6 +121,20 @@ namespace UnityEngine
             }
         }
 
+        // Activation follows a change of activeInHierarchy.
+        public static void ActiveChanged(GameObject go, bool was)
+        {
+            bool now = go.activeInHierarchy;
+            if (!was && now)
+            {
+                Activate(go);
+            }
+            else if (was && !now)
+            {
+                Deactivate(go);
+            }
+        }
+
         // The object just became active in the hierarchy: Awake (first time) then OnEnable, per component.
         public static void Activate(GameObject go)
         {
@@ -166,18 +144,9 @@ namespace UnityEngine
             }
             foreach (Component c in go.m_Components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy)
+                if (c is MonoBehaviour mb && go.activeInHierarchy)
                 {
-                    if (!mb.m_Awoken)
-                    {
-                        mb.m_Awoken = true;
-                        Send(mb, "Awake");
-                    }
-                    if (mb.enabled && !mb.m_OnEnabled && go.activeInHierarchy)
-                    {
-                        mb.m_OnEnabled = true;
-                        Send(mb, "OnEnable");
-                    }
+                    Wake(mb);
                 }
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
@@ -189,18 +158,37 @@ namespace UnityEngine
             }
         }
 
+        // Awake the first time, then OnEnable if enabled and still active.
+        public static void Wake(MonoBehaviour mb)
+        {
+            if (!mb.m_Awoken)
+            {
+                mb.m_Awoken = true;
+                Send(mb, "Awake");
+            }
+            if (mb.enabled && !mb.m_OnEnabled && mb.gameObject.activeInHierarchy)
+            {
+                mb.m_OnEnabled = true;
+                Send(mb, "OnEnable");
+            }
+        }
+
+        public static void Sleep(MonoBehaviour mb)
+        {
+            if (mb.m_OnEnabled)
+            {
+                mb.m_OnEnabled = false;
+                Send(mb, "OnDisable");
+            }
+        }
+
         public static void Deactivate(GameObject go)
         {
-            if (go.m_IsAsset)
-            {
-                return;
-            }
             foreach (Component c in go.m_Components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.m_OnEnabled)
+                if (c is MonoBehaviour mb)
                 {
-                    mb.m_OnEnabled = false;
-                    Send(mb, "OnDisable");
+                    Sleep(mb);
                 }
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
@@ -220,29 +208,30 @@ namespace UnityEngine
             }
             if (obj is GameObject go)
             {
-                if (go.activeInHierarchy)
+                Deactivate(go);
+                var tree = new List<GameObject>();
+                Collect(go, tree);
+                foreach (MonoBehaviour mb in tree.SelectMany(g => g.m_Components.OfType<MonoBehaviour>()).ToArray())
                 {
-                    Deactivate(go);
+                    if (mb.m_Awoken)
+                    {
+                        Send(mb, "OnDestroy");
+                    }
                 }
-                SendDestroy(go);
-                Transform p = go.transform.m_Parent;
-                if (p != null)
-                {
-                    p.m_Children.Remove(go.transform);
-                }
+                go.transform.m_Parent?.m_Children.Remove(go.transform);
                 Roots.Remove(go);
-                Persistent.Remove(go);
-                MarkDestroyed(go);
+                foreach (GameObject g in tree)
+                {
+                    g.m_Destroyed = true;
+                    g.m_Components.ForEach(c => c.m_Destroyed = true);
+                }
             }
-            else if (obj is Component c)
+            else
             {
+                Component c = (Component)obj;
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.m_OnEnabled)
-                    {
-                        mb.m_OnEnabled = false;
-                        Send(mb, "OnDisable");
-                    }
+                    Sleep(mb);
                     if (mb.m_Awoken)
                     {
                         Send(mb, "OnDestroy");
@@ -251,51 +240,12 @@ namespace UnityEngine
                 c.m_Destroyed = true;
                 c.gameObject.m_Components.Remove(c);
             }
-            else
-            {
-                obj.m_Destroyed = true;
-            }
-        }
-
-        private static void SendDestroy(GameObject go)
-        {
-            foreach (Component c in go.m_Components.ToArray())
-            {
-                if (c is MonoBehaviour mb && mb.m_Awoken && !go.m_IsAsset)
-                {
-                    Send(mb, "OnDestroy");
-                }
-            }
-            foreach (Transform child in go.transform.m_Children.ToArray())
-            {
-                SendDestroy(child.gameObject);
-            }
-        }
-
-        private static void MarkDestroyed(GameObject go)
-        {
-            go.m_Destroyed = true;
-            foreach (Component c in go.m_Components)
-            {
-                c.m_Destroyed = true;
-            }
-            foreach (Transform child in go.transform.m_Children)
-            {
-                MarkDestroyed(child.gameObject);
-            }
         }
 
         // Deep copy of a GameObject tree (or a component's tree, returning the matching component).
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays, bool cloneSuffix) where T : Object
         {
-            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcGo == null)
-            {
-                T copy = (T)NewInstance(original.GetType());
-                CopyFields(original, copy, new Dictionary<Object, Object>());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject srcGo = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject root = CloneTree(srcGo, map);
             foreach (KeyValuePair<Object, Object> pair in map.ToArray())
@@ -311,19 +261,12 @@ namespace UnityEngine
             }
             Transform src = srcGo.transform;
             Transform dst = root.transform;
-            if (parent == null || worldPositionStays)
+            dst.Attach(parent);
+            if (worldPositionStays)
             {
-                Vector3 pos = src.position;
-                Quaternion rot = src.rotation;
-                Vector3 scale = src.lossyScale;
-                dst.Attach(parent);
-                dst.position = pos;
-                dst.rotation = rot;
-                dst.SetLossyScale(scale);
-            }
-            else
-            {
-                dst.Attach(parent);
+                dst.position = src.position;
+                dst.rotation = src.rotation;
+                dst.SetLossyScale(src.lossyScale);
             }
             if (root.activeInHierarchy)
             {
@@ -358,20 +301,6 @@ namespace UnityEngine
             return dst;
         }
 
-        // Unity's serialization rule: public or [SerializeField], not static/readonly/[NonSerialized], serializable type.
-        public static IEnumerable<FieldInfo> SerializedFields(Type type)
-        {
-            for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && IsSerializable(f.FieldType))
-                    {
-                        yield return f;
-                    }
-                }
-            }
-        }
 
         private static bool IsSerializable(Type t)
         {
@@ -390,11 +319,18 @@ namespace UnityEngine
             return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
         }
 
+        // The fields Unity serializes: public or [SerializeField], not static/readonly/[NonSerialized], of a serializable type.
         private static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
-            foreach (FieldInfo f in SerializedFields(src.GetType()))
+            for (Type t = src.GetType(); t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
-                f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType))
+                    {
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                    }
+                }
             }
         }
 
@@ -410,7 +346,7 @@ namespace UnityEngine
                 return map.TryGetValue(o, out m) ? m : o;
             }
             Type t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || t.Assembly == typeof(Object).Assembly && t.IsValueType)
+            if (t.IsValueType || v is string)
             {
                 return v;
             }
@@ -423,7 +359,7 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            if (v is IList list && t.IsGenericType)
+            if (v is IList list)
             {
                 IList copy = (IList)Activator.CreateInstance(t);
                 foreach (object e in list)
@@ -432,19 +368,9 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            object inst = NewInstance(t);
+            object inst = Activator.CreateInstance(t, true);
             CopyFields(v, inst, map);
             return inst;
-        }
-
-        // A new instance with its field initializers run when it has a parameterless constructor.
-        public static object NewInstance(Type t)
-        {
-            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-            {
-                return Activator.CreateInstance(t, true);
-            }
-            return RuntimeHelpers.GetUninitializedObject(t);
         }
     }
 }

@@ -12,26 +12,15 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        // A prefab (GameObject, or a component of its root); other asset types are missing art: a blank asset
-        // named after the path's last part.
+        // A prefab's root GameObject (null when there is none); any other asset (a Sprite) is missing art: a blank
+        // asset named after the path's last part.
         public static T Load<T>(string path) where T : Object
         {
-            return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
-        private static Object Load(string path, Type type)
-        {
-            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (typeof(T) == typeof(GameObject))
             {
-                GameObject go = PrefabLoader.LoadAsset(path);
-                return go == null || !typeof(Component).IsAssignableFrom(type) ? go : go.GetComponent(type);
+                return PrefabLoader.LoadAsset(path) as T;
             }
-            return PrefabLoader.Blank(type, Path.GetFileName(path));
+            return (T)PrefabLoader.Blank(typeof(T), Path.GetFileName(path));
         }
     }
 
@@ -57,7 +46,6 @@ namespace UnityEngine
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             if (!File.Exists(file))
             {
-                s_assets[path] = null;
                 return null;
             }
             var fields = new List<(object, JObject, GameObject)>();
@@ -66,17 +54,18 @@ namespace UnityEngine
             // Inline component maps add entries while this runs.
             for (int i = 0; i < fields.Count; i++)
             {
-                SetMembers(fields[i].Item1, fields[i].Item2, fields[i].Item3, root, fields, path);
+                SetMembers(fields[i].Item1, fields[i].Item2, fields[i].Item3, root, fields);
             }
             return root;
         }
 
+        // Missing art (Sprite, UIAtlas, Material): one blank asset per type and name.
         public static Object Blank(Type type, string name)
         {
             Object o;
             if (!s_blanks.TryGetValue((type, name), out o))
             {
-                o = (Object)World.NewInstance(type);
+                o = (Object)Activator.CreateInstance(type, true);
                 o.name = name;
                 s_blanks[(type, name)] = o;
             }
@@ -125,7 +114,7 @@ namespace UnityEngine
             }
         }
 
-        private static void SetMembers(object target, JObject map, GameObject owner, GameObject root, List<(object, JObject, GameObject)> fields, string path)
+        private static void SetMembers(object target, JObject map, GameObject owner, GameObject root, List<(object, JObject, GameObject)> fields)
         {
             foreach (KeyValuePair<string, JToken> p in map)
             {
@@ -139,25 +128,21 @@ namespace UnityEngine
                 }
                 if (f != null)
                 {
-                    f.SetValue(target, Convert(p.Value, f.FieldType, p.Key, owner, root, fields, path));
+                    f.SetValue(target, Convert(p.Value, f.FieldType, p.Key, owner, root, fields));
                 }
                 else if (prop != null && prop.CanWrite)
                 {
-                    prop.SetValue(target, Convert(p.Value, prop.PropertyType, p.Key, owner, root, fields, path));
+                    prop.SetValue(target, Convert(p.Value, prop.PropertyType, p.Key, owner, root, fields));
                 }
                 else
                 {
-                    Debug.LogError("prefab " + path + ": " + target.GetType().Name + " has no field " + p.Key);
+                    Debug.LogError("prefab: " + target.GetType().Name + " has no field " + p.Key);
                 }
             }
         }
 
-        private static object Convert(JToken v, Type t, string fieldName, GameObject owner, GameObject root, List<(object, JObject, GameObject)> fields, string path)
+        private static object Convert(JToken v, Type t, string fieldName, GameObject owner, GameObject root, List<(object, JObject, GameObject)> fields)
         {
-            if (v.Type == JTokenType.Null)
-            {
-                return t.IsValueType ? Activator.CreateInstance(t) : null;
-            }
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 GameObject go;
@@ -171,10 +156,6 @@ namespace UnityEngine
                 {
                     string s = (string)v;
                     go = s.StartsWith("@") ? LoadAsset(s.Substring(1)) : s == "" ? root : root.transform.Find(s)?.gameObject;
-                    if (go == null)
-                    {
-                        Debug.LogError("prefab " + path + ": " + fieldName + " finds nothing at " + s);
-                    }
                 }
                 return go == null || t == typeof(GameObject) ? go : go.GetComponent(t);
             }
@@ -184,28 +165,19 @@ namespace UnityEngine
             }
             if (t == typeof(Color))
             {
-                var a = (JArray)v;
-                return new Color((float)a[0], (float)a[1], (float)a[2], a.Count > 3 ? (float)a[3] : 1f);
+                return new Color((float)v[0], (float)v[1], (float)v[2], (float)v[3]);
             }
             if (t == typeof(Vector3))
             {
                 return new Vector3((float)v[0], (float)v[1], (float)v[2]);
             }
-            if (t == typeof(Vector4))
-            {
-                return new Vector4((float)v[0], (float)v[1], (float)v[2], (float)v[3]);
-            }
-            if (t == typeof(Quaternion))
-            {
-                return Quaternion.Euler((float)v[0], (float)v[1], (float)v[2]);
-            }
             if (t == typeof(AnimationCurve))
             {
-                return new AnimationCurve(v.Select(k => new Keyframe((float)k[0], (float)k[1])).ToArray());
+                return new AnimationCurve { keys = v.Select(k => new Keyframe((float)k[0], (float)k[1])).ToArray() };
             }
             if (t.IsEnum)
             {
-                return v.Type == JTokenType.String ? Enum.Parse(t, (string)v) : Enum.ToObject(t, (long)v);
+                return Enum.Parse(t, (string)v);
             }
             if (t.IsArray)
             {
@@ -213,7 +185,7 @@ namespace UnityEngine
                 Array arr = Array.CreateInstance(t.GetElementType(), a.Count);
                 for (int i = 0; i < a.Count; i++)
                 {
-                    arr.SetValue(Convert(a[i], t.GetElementType(), fieldName, owner, root, fields, path), i);
+                    arr.SetValue(Convert(a[i], t.GetElementType(), fieldName, owner, root, fields), i);
                 }
                 return arr;
             }
@@ -222,14 +194,14 @@ namespace UnityEngine
                 var list = (IList)Activator.CreateInstance(t);
                 foreach (JToken e in v)
                 {
-                    list.Add(Convert(e, t.GetGenericArguments()[0], fieldName, owner, root, fields, path));
+                    list.Add(Convert(e, t.GetGenericArguments()[0], fieldName, owner, root, fields));
                 }
                 return list;
             }
             if (v is JObject o)
             {
-                object inst = World.NewInstance(t);
-                SetMembers(inst, o, owner, root, fields, path);
+                object inst = Activator.CreateInstance(t, true);
+                SetMembers(inst, o, owner, root, fields);
                 return inst;
             }
             return v.ToObject(t);
@@ -238,26 +210,17 @@ namespace UnityEngine
         // Short class name (global types first) or full name, over every assembly that uses the engine.
         private static Type ResolveType(string name)
         {
-            Type t = null;
-            if (s_types == null || !s_types.TryGetValue(name, out t))
-            {
-                BuildTypes();
-                s_types.TryGetValue(name, out t);
-            }
+            Type t;
+            s_types ??= BuildTypes();
+            s_types.TryGetValue(name, out t);
             return t;
         }
 
-        private static void BuildTypes()
+        private static Dictionary<string, Type> BuildTypes()
         {
             foreach (string n in new[] { "Assembly-CSharp", "NGUI", "DOTween" })
             {
-                try
-                {
-                    Assembly.Load(n);
-                }
-                catch (Exception)
-                {
-                }
+                Assembly.Load(n);
             }
             var types = new Dictionary<string, Type>();
             Assembly engine = typeof(Object).Assembly;
@@ -267,16 +230,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Type[] all;
-                try
-                {
-                    all = asm.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    all = e.Types.Where(x => x != null).ToArray();
-                }
-                foreach (Type t in all)
+                foreach (Type t in asm.GetTypes())
                 {
                     if (typeof(Component).IsAssignableFrom(t))
                     {
@@ -288,7 +242,7 @@ namespace UnityEngine
                     }
                 }
             }
-            s_types = types;
+            return types;
         }
     }
 }

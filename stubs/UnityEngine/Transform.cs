@@ -44,7 +44,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         // The world scale, ignoring rotation between the levels.
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
@@ -61,34 +61,23 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Vector3 TransformPoint(Vector3 p)
+        private Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = m_LocalRotation * Vector3.Scale(m_LocalScale, p) + m_LocalPosition;
             return m_Parent == null ? local : m_Parent.TransformPoint(local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        private Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 local = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * (local - m_LocalPosition);
             return new Vector3(v.x / m_LocalScale.x, v.y / m_LocalScale.y, v.z / m_LocalScale.z);
         }
 
-        public Transform parent
-        {
-            get { return m_Parent; }
-            set { SetParent(value, true); }
-        }
-
-        public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
+        public Transform parent { get { return m_Parent; } }
 
         // Moves under parent (null: a scene root); activation follows the new parent's state.
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays = true)
         {
             bool was = gameObject.activeInHierarchy;
             Vector3 pos = position;
@@ -102,15 +91,7 @@ namespace UnityEngine
                 rotation = rot;
                 SetLossyScale(scale);
             }
-            bool now = gameObject.activeInHierarchy;
-            if (!was && now)
-            {
-                World.Activate(gameObject);
-            }
-            else if (was && !now)
-            {
-                World.Deactivate(gameObject);
-            }
+            World.ActiveChanged(gameObject, was);
         }
 
         private void Detach()
@@ -153,21 +134,8 @@ namespace UnityEngine
 
         public void SetAsLastSibling()
         {
-            List<Transform> list = m_Parent != null ? m_Parent.m_Children : null;
-            if (list != null)
-            {
-                list.Remove(this);
-                list.Add(this);
-            }
-            else if (World.Roots.Remove(gameObject))
-            {
-                World.Roots.Add(gameObject);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : World.Roots.IndexOf(gameObject);
+            m_Parent.m_Children.Remove(this);
+            m_Parent.m_Children.Add(this);
         }
 
         // A descendant by name or path "a/b", inactive ones included.

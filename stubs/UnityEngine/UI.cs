@@ -1,6 +1,5 @@
-// Stands in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text), UnityEngine.Events (UnityEvent)
+// Stands in for the Unity engine's UI (UnityEngine.UI: Graphic, Image, Text), UnityEngine.Events (UnityAction)
 // and UnityEngine.SceneManagement (SceneManager.LoadScene).
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine.UI
@@ -10,7 +9,7 @@ namespace UnityEngine.UI
         [SerializeField]
         private Color m_Color = Color.white;
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public class Image : Graphic
@@ -35,28 +34,14 @@ namespace UnityEngine.UI
         [SerializeField]
         private string m_Text = "";
 
-        public virtual string text { get { return m_Text; } set { m_Text = value; } }
+        public string text { get { return m_Text; } set { m_Text = value; } }
     }
 }
 
 namespace UnityEngine.Events
 {
+    // Nothing uses it; WarningWidget's `using UnityEngine.Events;` needs the namespace.
     public delegate void UnityAction();
-
-    public class UnityEvent
-    {
-        private readonly List<UnityAction> m_Listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-
-        public void Invoke()
-        {
-            foreach (UnityAction a in m_Listeners.ToArray())
-            {
-                a();
-            }
-        }
-    }
 }
 
 namespace UnityEngine.SceneManagement
