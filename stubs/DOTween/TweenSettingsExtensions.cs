@@ -6,7 +6,7 @@ namespace DG.Tweening
         // loops -1: forever.
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
-            t.m_loops = loops < 0 ? -1 : (loops == 0 ? 1 : loops);
+            t.m_loops = loops;
             t.m_loopType = loopType;
             return t;
         }

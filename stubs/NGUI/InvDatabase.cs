@@ -1,6 +1,7 @@
 // Stand-in for NGUI's inventory sample InvDatabase: a list of item kinds on a scene object. Every enabled
 // database is listed in InvDatabase.list, in the order they were enabled.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class InvDatabase : MonoBehaviour
@@ -27,17 +28,6 @@ public class InvDatabase : MonoBehaviour
     // The item kind with this id from any enabled database, or null.
     public static InvBaseItem FindByID(int id)
     {
-        for (int i = 0; i < s_databases.Count; i++)
-        {
-            List<InvBaseItem> items = s_databases[i].items;
-            for (int j = 0; j < items.Count; j++)
-            {
-                if (items[j].id == id)
-                {
-                    return items[j];
-                }
-            }
-        }
-        return null;
+        return s_databases.SelectMany(d => d.items).FirstOrDefault(i => i.id == id);
     }
 }

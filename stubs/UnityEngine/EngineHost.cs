@@ -68,18 +68,14 @@ namespace UnityEngine
                     World.Send(mb, "Start");
                 }
             }
-            foreach (MonoBehaviour mb in scripts)
+            foreach (string message in new[] { "Update", "LateUpdate" })
             {
-                if (Live(mb) && mb.m_Started)
+                foreach (MonoBehaviour mb in scripts)
                 {
-                    World.Send(mb, "Update");
-                }
-            }
-            foreach (MonoBehaviour mb in scripts)
-            {
-                if (Live(mb) && mb.m_Started)
-                {
-                    World.Send(mb, "LateUpdate");
+                    if (Live(mb) && mb.m_Started)
+                    {
+                        World.Send(mb, message);
+                    }
                 }
             }
             foreach (KeyValuePair<Object, float> p in World.Pending.ToArray())
@@ -144,12 +140,9 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (GameObject go in World.AllObjects())
+            foreach (MonoBehaviour mb in World.AllObjects().SelectMany(go => go.GetComponents<MonoBehaviour>()))
             {
-                foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-                {
-                    World.Send(mb, "OnApplicationQuit");
-                }
+                World.Send(mb, "OnApplicationQuit");
             }
         }
 
@@ -162,20 +155,13 @@ namespace UnityEngine
         // "Root/Child/Grandchild" from the roots, inactive ones included.
         public static GameObject FindPath(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            string[] parts = path.Trim('/').Split('/', 2);
             foreach (GameObject root in World.Roots)
             {
-                if (root.name == parts[0])
+                Transform t = root.name != parts[0] ? null : parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                if (t != null)
                 {
-                    if (parts.Length == 1)
-                    {
-                        return root;
-                    }
-                    Transform t = root.transform.Find(parts[1]);
-                    if (t != null)
-                    {
-                        return t.gameObject;
-                    }
+                    return t.gameObject;
                 }
             }
             return null;

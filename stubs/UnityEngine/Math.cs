@@ -195,7 +195,6 @@ namespace UnityEngine
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Round(float f) { return (float)Math.Round(f); }
@@ -244,7 +243,7 @@ namespace UnityEngine
                 if (t <= m_Keys[i].time)
                 {
                     Keyframe a = m_Keys[i - 1], b = m_Keys[i];
-                    return Mathf.LerpUnclamped(a.value, b.value, (t - a.time) / (b.time - a.time));
+                    return a.value + (b.value - a.value) * (t - a.time) / (b.time - a.time);
                 }
             }
             return m_Keys[m_Keys.Length - 1].value;

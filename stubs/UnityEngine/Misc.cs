@@ -143,17 +143,14 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
-        internal Material(Material source)
-        {
-            name = source.name;
-            foreach (KeyValuePair<string, float> p in source.m_Floats)
-            {
-                m_Floats[p.Key] = p.Value;
-            }
-        }
-
         internal Material()
         {
+        }
+
+        internal Material(Material source)
+        {
+            name = source.name + " (Instance)";
+            m_Floats = new Dictionary<string, float>(source.m_Floats);
         }
 
         public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
@@ -178,11 +175,9 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Own == null && m_SharedMaterial != null)
+                if (m_Own == null)
                 {
-                    m_Own = new Material(m_SharedMaterial);
-                    m_Own.name = m_SharedMaterial.name + " (Instance)";
-                    m_SharedMaterial = m_Own;
+                    m_SharedMaterial = m_Own = new Material(m_SharedMaterial);
                 }
                 return m_Own;
             }
@@ -196,8 +191,5 @@ namespace UnityEngine
     // Missing art: a sprite is its name.
     public sealed class Sprite : Object
     {
-        internal Sprite()
-        {
-        }
     }
 }

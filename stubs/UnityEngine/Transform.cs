@@ -17,10 +17,6 @@ namespace UnityEngine
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
 
-        internal Transform()
-        {
-        }
-
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
