@@ -33,10 +33,7 @@ public class AirplaneEnery : MonoBehaviour
 
 	void UpdateHP()
 	{
-		// At zero energy the label and bar keep their last values instead of showing 0.
-		if (System.Convert.ToInt32 (curEnery) != 0) {
-			textEnery.text = curEnery + "/" + fixEnery;
-			airplaneHp.fillAmount = float.Parse (curEnery) / 100;
-		}
+		textEnery.text = curEnery + "/" + fixEnery;
+		airplaneHp.fillAmount = float.Parse (curEnery) / 100;
 	}
 }

@@ -32,7 +32,7 @@ public class AirplaneWidget : MonoBehaviour
 			SetStatus(airplaneStatus);
 		}
 
-		ThreadPool.MainLoop.AddEvent (ProtoDef.AirplaneStatusInfo,OnStatusNotify);
+		notifier.AddEvent (ProtoDef.AirplaneStatusInfo,OnStatusNotify);
 	}
 
 	private void OnStatusNotify (RecvProtoEvent ev)
@@ -80,6 +80,7 @@ public class AirplaneWidget : MonoBehaviour
 	void ClearAirplaneData ()
 	{
 		m_data.airplaneStatus = 0;	//刪除機體之後回復status
+		airplaneStatus = 0;
 	}
 
 	void UpdateAirplaneStatus ()

@@ -30,6 +30,11 @@ public class BaseHPSlider : MonoBehaviour {
         notifier.AddEvent(504, new System.Action<UIBaseDefenceStatusEvent>(OnShild100Status));
     }	
 
+    void OnDestroy()
+    {
+        notifier.Clear();
+    }
+
     void OnShild100Status(UIBaseDefenceStatusEvent ev)
     {
         int team =  ev.shieldTeamID;

@@ -108,9 +108,7 @@ public class BattlePanel : MonoBehaviour
         notifier.AddEvent(ProtoDef.WarningAck, OnServerWarning);
         notifier.AddEvent(ProtoDef.OverLimit, OnOverLimit);
         notifier.AddEvent(ProtoDef.WeaponFire, OnWeaponFireNotify);
-        // This handler is registered on the MainLoop directly instead of through the notifier,
-        // unlike the others.
-        ThreadPool.MainLoop.AddEvent(ProtoDef.RobotDeathNotify, OnRobotDeath);
+        notifier.AddEvent(ProtoDef.RobotDeathNotify, OnRobotDeath);
         notifier.AddEvent(ProtoDef.ResultDataAck, OnResultDataInfo);
         notifier.AddEvent(ProtoDef.JudgeMessage, OnJudgeMsg);
         notifier.AddEvent(ProtoDef.RobotStatusNotifiy, OnRobotStatusNotify);
@@ -386,6 +384,7 @@ public class BattlePanel : MonoBehaviour
 
     void OnDestroy()
     {
+        notifier.Clear();
     }
 
     void OnGUI()

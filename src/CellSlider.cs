@@ -54,7 +54,7 @@ public class CellSlider : MonoBehaviour
     {
         if (m_value < m_targetValue)
         {
-            m_value = m_targetValue;
+            m_value += Time.deltaTime * 1.6f;
             if (m_value > m_targetValue)
             {
                 m_value = m_targetValue;

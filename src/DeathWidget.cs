@@ -52,6 +52,7 @@ public class DeathWidget : MonoBehaviour {
 
     void OnDestroy()
     {
+        notifier.Clear();
     }
 
     private void CreateDeathInfo(DeathInfo info)

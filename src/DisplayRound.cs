@@ -41,6 +41,11 @@ public class DisplayRound : MonoBehaviour
         InitRound();
     }
 
+    void OnDestroy()
+    {
+        notifier.Clear();
+    }
+
     void Update()
     {
         // Status 6 starts a new match, and OnGameStatusChange resets the strip then. Polling is

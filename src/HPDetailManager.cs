@@ -18,8 +18,8 @@ public class HPDetailManager : MonoBehaviour
 
     void CreateItems()
     {
-        items = new GameObject[8];
-        for(int i = 0; i < 8; i++)
+        items = new GameObject[strStatus.Length];
+        for(int i = 0; i < strStatus.Length; i++)
         {
             items[i] = GameObject.Instantiate(prefab_item, this.transform, false);
             HPDetailItem hpitem = items[i].GetComponent<HPDetailItem>();

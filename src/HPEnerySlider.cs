@@ -50,6 +50,12 @@ public class HPEnerySlider : MonoBehaviour {
         if (m_data.robotsData[m_data.rdata.robotID].fixHP == 0 || m_data.robotsData[m_data.rdata.robotID].curHP == 0)
         {
             image_hp.color = new Color(1, 1, 1, 1);
+            if (hpTween!=null)
+            {
+                hpTween.Kill();
+                hpTween = null;
+            }
+            bBlink = false;
             return;
         }
 
@@ -72,7 +78,7 @@ public class HPEnerySlider : MonoBehaviour {
         else if (bBlink)
         {
             // hpPercent can never be negative here, so only rising above 20% stops the blink; a
-            // zero HP stops it earlier through the return above.
+            // zero HP stops it earlier, before the return above.
             if (hpPercent < 0 || hpPercent > 0.2f)
             {
                 image_hp.color = new Color(1, 1, 1, 1);

@@ -74,8 +74,8 @@ public class HeadShootInfo : MonoBehaviour
     /// </summary>
     void LowHpBlink()
     {
-        // Zero max or current HP hides the overlay and stops the tween; bBlink is left as is, so
-        // the next low reading is handled by the else branch.
+        // Zero max or current HP hides the overlay, stops the tween and clears bBlink, so the
+        // next low reading starts the blink again.
         if (m_data.robotsData[robotid].fixHP == 0 ||
             m_data.robotsData[robotid].curHP == 0)
         {
@@ -85,6 +85,7 @@ public class HeadShootInfo : MonoBehaviour
                 hpTween.Kill();
                 hpTween = null;
             }
+            bBlink = false;
             return;
         }
 

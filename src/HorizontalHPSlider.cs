@@ -52,6 +52,11 @@ public class HorizontalHPSlider : MonoBehaviour
         notifier.AddEvent(ProtoDef.CurGameProgressAck, OnCurGameProgress);
     }
 
+    void OnDestroy()
+    {
+        notifier.Clear();
+    }
+
     void Update()
     {
         UpdateHP();

@@ -175,7 +175,7 @@ public class GameProgressType
     /// <summary>
     /// Indexed by the stage value. Entry 0 has no constant, and the 9 entries cover 0–8.
     /// </summary>
-    public static string[] Description = new string[] { "无", "未开始", "3min倒计时", "20s自检", "5s倒计时", "对战", "比赛结算", "比赛确认", "比赛暂停" };
+    public static string[] Description = new string[] { "无", "未开始", "3min倒计时", "20s自检", "5s倒计时", "对战", "对战验证", "比赛结算", "比赛暂停" };
 }
 
 //机器人类型定义

@@ -51,12 +51,12 @@ public class LoginCurSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-reads the ID but keeps the stored type; used after a language switch to rebuild the
-    /// label.
+    /// Re-reads the ID and type; used at start and after a language switch to rebuild the label.
     /// </summary>
     public void Refresh()
     {
         robotid = LoginManager.Instance.RobotID;
+        robotType = LoginManager.Instance.StrRobotType;
         SetItem(robotid, robotType);
     }
 

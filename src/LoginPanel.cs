@@ -237,7 +237,7 @@ public class ServerIPConfig
             throw new System.Exception("ServerIP.txt does not exist");
         }
 
-        // Whole file is read as GB2312 text and used as the address without trimming.
-        ServerIP = File.ReadAllText(strFile, System.Text.Encoding.GetEncoding("gb2312"));
+        // Whole file is read as GB2312 text; surrounding whitespace such as a final line break is trimmed.
+        ServerIP = File.ReadAllText(strFile, System.Text.Encoding.GetEncoding("gb2312")).Trim();
     }
 }

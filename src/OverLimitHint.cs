@@ -16,8 +16,7 @@ public class OverLimitHint : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each call spawns a separate hint that fades over 1 s. Nothing here destroys the spawned
-    /// hints, so they build up under this transform.
+    /// Each call spawns a separate hint that fades over 1 s and is then destroyed.
     /// </summary>
     public void Play(string text)
     {
@@ -25,5 +24,6 @@ public class OverLimitHint : MonoBehaviour {
         overlimit.GetComponent<Image>().DOFade(0, 1f);
         overlimit.GetComponentInChildren<Text>().text = text;
         overlimit.GetComponentInChildren<Text>().DOFade(0, 1f);
+        Destroy(overlimit, 1f);
     }
 }

@@ -296,13 +296,14 @@ public class RobotIdentifierWidget : MonoBehaviour {
         if (m_data.robotsData[m_robotID].robotStatus.connState == false
             || m_data.LoginStatus != 1)
         {
-            // The card is destroyed while offline, but m_warningCredit keeps its value, so the
-            // same credit after reconnect does not bring the card back.
+            // The card is destroyed while offline, and m_warningCredit is cleared so that the
+            // credit after reconnect brings the card back.
             if (warning != null)
             {
                 Destroy(warning);
                 warning = null;
             }
+            m_warningCredit = 0;
             return;
         }
         if (m_warningCredit != m_data.rdata.warningCredit)

@@ -17,7 +17,7 @@ public class SupplyDataItem
     }
     public SupplyDataItem(SupplyStatusSync _data)
     {
-        supply = _data;
+        Supply = _data;
     }
 
     public SupplyStatusSync Supply

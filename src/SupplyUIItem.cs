@@ -200,6 +200,8 @@ public class SupplyUIItem : MonoBehaviour
             // station reports state 3.
             btn_select.gameObject.SetActive(true);//解放选中按键
         }
+        if (label_state.gameObject.activeSelf == false)
+            label_state.gameObject.SetActive(true);
         label_state.text = "正在补弹中";
         label_state.color = m_parent.yellowColor;
         sp_colorBar.spriteName = "supply_lamp_yellow";
@@ -265,9 +267,8 @@ public class SupplyUIItem : MonoBehaviour
     void UpdateBulletNumber()
     {
         m_bullets = m_parent.allBullets;
-        // Counts from 1 to 49 (and negative values) match no branch, so the buttons keep whatever
-        // state they already had.
-        if (m_bullets == 0)
+        // Fewer than 50 bullets cover no button.
+        if (m_bullets < 50)
         {
             DisableButton50();
             DisableButton100();

@@ -48,6 +48,11 @@ public class SupplyWidget : MonoBehaviour
         ClientOffline("未连接服务器");
     }
 
+    void OnDestroy()
+    {
+        notifier.Clear();
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -103,9 +103,10 @@ public class VideoSerialPortThread : WorkerThread
 			proc.StartInfo.FileName = Path.Combine(ev.path, "Config/AutoIP.exe"); 
 			proc.StartInfo.CreateNoWindow = true; 
 			proc.StartInfo.UseShellExecute = false; 
-			proc.StartInfo.RedirectStandardOutput = true; 
+			proc.StartInfo.RedirectStandardOutput = false; 
 			proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden; 
 			proc.Start();
+			proc.Dispose();
 		} 
 		else 
 		{ 

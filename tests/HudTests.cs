@@ -215,6 +215,7 @@ public class HudTests
             r.rtsDmgData.all = 50;
             r.rtsDmgData.byattack = 40;
             r.rtsDmgData.byoverheat = 10;
+            r.rtsDmgData.bywifioffline = -5;
         });
         EngineHost.SetKey(KeyCode.P, true);
         Hud.Run(0.2f);
@@ -223,6 +224,7 @@ public class HudTests
         HPDetailItem attack = Hud.All<HPDetailItem>().Single(i => i.hitLabel.text == "被攻击");
         Assert.Equal("40", attack.hitValue.text);
         Assert.Equal(0.8f, attack.slider.fillAmount);
+        Assert.Equal("5", Hud.All<HPDetailItem>().Single(i => i.hitLabel.text == "WIFI").hitValue.text);
     }
 
     [Fact]
@@ -511,8 +513,16 @@ public class HudTests
         Assert.Equal(UIButtonColor.State.Disabled, right.btn_add200.state);
         // station 32 does not: only the forced-supply button, which opens what the stock covers
         Assert.Equal(UIButtonColor.State.Disabled, left.btn_add50.state);
+        SupplyStatusSync low = Hud.Zero<SupplyStatusSync>();
+        low.supplyId = 32;
+        low.connect = 1;
+        low.usableBullets = 30;
+        Hud.Post(ProtoDef.UpdateSupplyDataSync, low);
         EngineHost.Click(left.btn_compel.gameObject);
         EngineHost.RunFrame(0.02f);
+        Assert.Equal(UIButtonColor.State.Disabled, left.btn_add50.state);
+        low.usableBullets = 150;
+        Hud.Post(ProtoDef.UpdateSupplyDataSync, low);
         Assert.Equal(UIButtonColor.State.Normal, left.btn_add100.state);
         Assert.Equal(UIButtonColor.State.Disabled, left.btn_add200.state);
 
@@ -528,6 +538,16 @@ public class HudTests
             new SupplyControl_Export { robotid = 3, supplyId = 1, command = 1 },
         }, sent);
         Assert.False(panel.supplyPanel.activeSelf);
+
+        // the station reports the bullets being added: the reopened panel says so
+        low.state = 3;
+        Hud.Post(ProtoDef.UpdateSupplyDataSync, low);
+        EngineHost.SetKey(KeyCode.O, true);
+        EngineHost.RunFrame(0.02f);
+        EngineHost.SetKey(KeyCode.O, false);
+        Hud.Run(0.1f);
+        Assert.True(left.label_state.gameObject.activeInHierarchy);
+        Assert.Equal("正在补弹中", left.label_state.text);
     }
 
     [Fact]

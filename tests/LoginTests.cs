@@ -46,6 +46,10 @@ public class LoginTests
     public void EnterClientOpensTheHud()
     {
         Start();
+        EngineHost.Click(EngineHost.FindPath("Login/LoginPanel/CurSelection"));
+        EngineHost.RunFrame(1f / 60);
+        EngineHost.RunFrame(1f / 60);
+        EngineHost.Click(EngineHost.FindPath("Login/LoginPanel/Picker/Grid/Red6"));
         EngineHost.Click(EngineHost.FindPath("Login/LoginPanel/BtnLoginClient"));
         EngineHost.RunFrame(1f / 60);
         EngineHost.RunFrame(1f / 60);
@@ -56,5 +60,10 @@ public class LoginTests
         Assert.False(EngineHost.FindPath("ClientUI/TabPanel(Clone)").activeSelf);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
         Assert.NotNull(BuffConfig.GetBuffItem(0x0E));
+
+        // back on the login screen, the chosen robot shows with its own type
+        EngineHost.LoadScene("Login");
+        EngineHost.RunFrame(1f / 60);
+        Assert.Equal("red_aerial_icon", EngineHost.FindPath("Login/LoginPanel/CurSelection/Head").GetComponent<UISprite>().spriteName);
     }
 }

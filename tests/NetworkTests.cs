@@ -2,6 +2,7 @@
 // loopback (the test plays the server on 127.0.0.1:15863), then the rules of ProtoManager,
 // ProtoDef and EventLoop that the links rest on.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -91,6 +92,11 @@ public class NetworkTests
         TcpListener tcp = new TcpListener(IPAddress.Loopback, Port);
         tcp.Start();
         UdpClient udp = Server();
+        // the settings file as an editor saves it, with a final line break
+        string config = Path.Combine(Application.streamingAssetsPath, "Config/ServerIP.txt");
+        string saved = File.ReadAllText(config);
+        File.WriteAllText(config, saved + "\r\n");
+        typeof(ServerIPConfig).GetField("m_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         try
         {
             Load("Login", "UI/Login");
@@ -109,6 +115,7 @@ public class NetworkTests
         }
         finally
         {
+            File.WriteAllText(config, saved);
             tcp.Stop();
             udp.Close();
         }

@@ -273,8 +273,8 @@ namespace Modules.RobotPhysics
                         mLimitRotateFlag = false;
                     }
                 }
-                // Keeps gimbal yaw within ±170° of the chassis: the 170–190 band snaps back to
-                // whichever edge the gimbal came from.
+                // Keeps gimbal yaw within ±170° of the chassis: a gimbal turned 10° past 180 snaps
+                // back to the edge it came from.
                 if (mLimitRotateFlag == true)
                 {
                     if (mGimbal.localRotation.eulerAngles.y > 190)
@@ -282,7 +282,7 @@ namespace Modules.RobotPhysics
                         if (mGimbal.localRotation.eulerAngles.y <= 360)
                         {
                             mGimbleRigidbody.angularVelocity = Vector3.zero;
-                            mGimbal.localRotation = Quaternion.Euler(new Vector3(0, -170, 0));
+                            mGimbal.localRotation = Quaternion.Euler(new Vector3(0, 170, 0));
                         }
                     }
                 }
@@ -294,7 +294,7 @@ namespace Modules.RobotPhysics
                         if (mGimbal.localRotation.eulerAngles.y >= 0)
                         {
                             mGimbleRigidbody.angularVelocity = Vector3.zero;
-                            mGimbal.localRotation = Quaternion.Euler(new Vector3(0, 170, 0));
+                            mGimbal.localRotation = Quaternion.Euler(new Vector3(0, -170, 0));
                         }
                     }
                 }
