@@ -1,4 +1,4 @@
-// Issues 5 and 6: the HUD in scene ClientUI, logged in as a robot. Each test posts the server's
+// The HUD in scene ClientUI, logged in as a robot. Each test posts the server's
 // messages to MainLoop as the robot-gate link does, runs frames and reads what the widgets show
 // (and, playing the server on loopback, what the client sends). Then the rules of LanguageManager and BuffConfig.
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Issues 7 and 8: the student PC link (0xA5 frames, UDP 15864) and the video transmitter link
+// The student PC link (0xA5 frames, UDP 15864) and the video transmitter link
 // (0x55 frames on ./COM5, a pty here) driven through the running client, then the frame, CRC and
 // id rules they rest on, and VideoConfig.
 using System;

@@ -1,4 +1,4 @@
-// Jobs 1 and 2: the login screen's language list and "enter client", which opens the HUD.
+// The login screen's language list and "enter client", which opens the HUD.
 using System.IO;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 4: the network — simulator connect, the robot-gate link both ways, heartbeat logout — on
+// The network — simulator connect, the robot-gate link both ways, heartbeat logout — on
 // loopback (the test plays the server on 127.0.0.1:15863), then the rules of ProtoManager,
 // ProtoDef and EventLoop that the links rest on.
 using System;

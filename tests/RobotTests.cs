@@ -1,4 +1,4 @@
-// Issue 9: the robot module (scene Robot) and the samples (Tweens, Inventory, PrefabConfig,
+// The robot module (scene Robot) and the samples (Tweens, Inventory, PrefabConfig,
 // SimulatorClientProto, DataManager), driven through the engine stand-in's hosting API.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-ins for the machines beside the game client (DESIGN §2.6), one console program:
+// Stand-ins for the machines beside the game client, one console program:
 //   Peers server       the referee / simulator server (ServerRole)
 //   Peers studentpc    the robot's student computer (StudentPcRole)
 //   Peers video <n>    the video transmitter on ./COM<n> (VideoRole)

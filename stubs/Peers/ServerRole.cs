@@ -1,4 +1,4 @@
-// Stand-in for the referee / simulator server, on 127.0.0.1 (DESIGN §2.6, §6):
+// Stand-in for the referee / simulator server, on 127.0.0.1:
 //   - accepts the client's simulator TCP link on port 15863;
 //   - speaks the robot-gate UDP link on port 15863: a datagram is the ProtoDef id (ushort,
 //     little-endian) then the struct's bytes (the project's ProtoDef and ProtoManager);

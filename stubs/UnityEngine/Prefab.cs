@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's Resources and prefab assets: Resources.Load reads
-// <program folder>/Resources/<path>.json (DESIGN section 4) into an inert prefab asset.
+// <program folder>/Resources/<path>.json into an inert prefab asset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
