@@ -59,20 +59,20 @@ public class AirplaneBullet : MonoBehaviour
 		// the division gives infinity or NaN rather than throwing.
 		var valueBullet = Mathf.Clamp01 ((float)attackBullets / (float)fixNum);
 		// Truncates toward zero. For example, 9 slots with 250 of 500 gives (int)4.5 = 4 slots.
-		var num = (int)(bulletFill.Length * valueBullet);
+		var emptySlots = (int)(bulletFill.Length * valueBullet);
 		// When no slot is counted, every slot shows as filled, the same as a full gauge.
-		if (num == 0) {
+		if (emptySlots == 0) {
 			for (int i = 0; i < bulletFill.Length; i++) {   //fill
 				bulletFill [i].spriteName = "bullet_fill";
 			}
 			return;
 		}
-		// The first Length-num slots are drawn filled and the last num are drawn empty, so the
+		// The first Length-emptySlots slots are drawn filled and the last emptySlots are drawn empty, so the
 		// empty slots grow from the end as attackBullets rises.
-		for (int i = 0; i < bulletFill.Length - num; i++) {   //fill
+		for (int i = 0; i < bulletFill.Length - emptySlots; i++) {   //fill
 			bulletFill [i].spriteName = "bullet_fill";
 		}
-		for (int i = bulletFill.Length - num; i < bulletFill.Length; i++) {   //空
+		for (int i = bulletFill.Length - emptySlots; i < bulletFill.Length; i++) {   //空
 			bulletFill [i].spriteName = "bullet_empty";
 		}
 	}

@@ -27,7 +27,7 @@ public class BaseHPSlider : MonoBehaviour {
         textBaseHP.text = string.Empty + 0;
         m_baseInvincible = 0;
 
-        notifier.AddEvent(504, new System.Action<UIBaseDefenceStatusEvent>(OnShild100Status));
+        notifier.AddEvent(504, new System.Action<UIBaseDefenceStatusEvent>(OnShield100Status));
     }	
 
     void OnDestroy()
@@ -35,7 +35,7 @@ public class BaseHPSlider : MonoBehaviour {
         notifier.Clear();
     }
 
-    void OnShild100Status(UIBaseDefenceStatusEvent ev)
+    void OnShield100Status(UIBaseDefenceStatusEvent ev)
     {
         int team =  ev.shieldTeamID;
         int status = ev.isShield;

@@ -9,7 +9,7 @@ using UnityEngine;
 /// Heads-up screen for a match: builds the widgets in Start, routes server and student-computer
 /// messages to handlers, and handles panel hotkeys, cursor lock and the FPS readout. Awake
 /// publishes this object as the static instance, so only the most recently awoken panel is
-/// reachable through Insntance.
+/// reachable through Instance.
 /// </summary>
 public class BattlePanel : MonoBehaviour
 {
@@ -83,7 +83,7 @@ public class BattlePanel : MonoBehaviour
         m_uiFactory = UIWidgetFactory.Instance;
         tabPanel = UIWidgetFactory.CreateTabPanel();
         helpPanel = UIWidgetFactory.CreateHelpPanel();
-        supplyPanel = UIWidgetFactory.CreateSuppyPanel();
+        supplyPanel = UIWidgetFactory.CreateSupplyPanel();
         modulePanel = UIWidgetFactory.CreateSetModulePanel();
         CreateMainUI();
         mainCanvas = transform.GetComponentInParent<MainCanvas>();
@@ -111,7 +111,7 @@ public class BattlePanel : MonoBehaviour
         notifier.AddEvent(ProtoDef.RobotDeathNotify, OnRobotDeath);
         notifier.AddEvent(ProtoDef.ResultDataAck, OnResultDataInfo);
         notifier.AddEvent(ProtoDef.JudgeMessage, OnJudgeMsg);
-        notifier.AddEvent(ProtoDef.RobotStatusNotifiy, OnRobotStatusNotify);
+        notifier.AddEvent(ProtoDef.RobotStatusNotify, OnRobotStatusNotify);
         notifier.AddEvent(ProtoDef.RuneSyncAck, OnAttackRuneSync);
         notifier.AddEvent(ProtoDef.RuneNotify, OnRuneNotify);
 
@@ -266,17 +266,17 @@ public class BattlePanel : MonoBehaviour
     void CreateMainUI()
     {
         GameObject heatGo = m_uiFactory.CreateOverHeatMask(heatLayer);
-        GameObject hitHintGo = m_uiFactory.CreatHitHint(bloodLayer);
+        GameObject hitHintGo = m_uiFactory.CreateHitHint(bloodLayer);
         m_uiFactory.CreateTopWidget();
         m_uiFactory.CreateBaseHP();
-        m_uiFactory.CreatMap();
-        GameObject msgGo = m_uiFactory.CreatMessageWidget();
-        GameObject buffGo = m_uiFactory.CreatBuffWidget();
-        m_uiFactory.CreatOverLimitWidget();
-        m_uiFactory.CreatHpWidget();
-        m_airPlaneWidget = m_uiFactory.CreatAirplaneWidget();
-        m_uiFactory.CreatDeathWidget();
-        m_uiFactory.CreatShootWidget();
+        m_uiFactory.CreateMap();
+        GameObject msgGo = m_uiFactory.CreateMessageWidget();
+        GameObject buffGo = m_uiFactory.CreateBuffWidget();
+        m_uiFactory.CreateOverLimitWidget();
+        m_uiFactory.CreateHpWidget();
+        m_airPlaneWidget = m_uiFactory.CreateAirplaneWidget();
+        m_uiFactory.CreateDeathWidget();
+        m_uiFactory.CreateShootWidget();
         m_uiFactory.CreateIdentifierWidget();
         m_uiFactory.CreateStatusLight();
 
@@ -978,7 +978,7 @@ public class BattlePanel : MonoBehaviour
         // Before the packet is forwarded, the sender ID is overwritten with this client's ID, and
         // the header bytes are copied back over the start of proto.data so the change travels with
         // it.
-        head.senderid = (UInt16)CommunicationUtility.TransfromCommunicationID(m_data.ClientUserID);
+        head.senderid = (UInt16)CommunicationUtility.TransformCommunicationID(m_data.ClientUserID);
 
         byte[] headBytes = ProtoManager.StructToBytes(head);
         Array.Copy(headBytes, 0, proto.data, 0, headBytes.Length);
@@ -988,7 +988,7 @@ public class BattlePanel : MonoBehaviour
 
             // A message addressed to this robot client is handled locally. All other messages go
             // to the server, but only while logged in.
-            if (m_data.ClientUserID == CommunicationUtility.TransfromCommunicationID(head.receiverid))
+            if (m_data.ClientUserID == CommunicationUtility.TransformCommunicationID(head.receiverid))
             {
                 OnCommunication(proto, head);
             }
@@ -1068,7 +1068,7 @@ public class BattlePanel : MonoBehaviour
     #endregion
     INotifier notifier;
     private static BattlePanel m_instance;
-    public static BattlePanel Insntance
+    public static BattlePanel Instance
     {
         get { return m_instance; }
     }

@@ -29,7 +29,7 @@ public class CommunicationUtility
     /// A client's user id (robot id) to its communication id and back: 3 gives 0x103 and 0x103
     /// gives 3.
     /// </summary>
-    public static int TransfromCommunicationID(int id)
+    public static int TransformCommunicationID(int id)
     {
         if (id >= ClientIDBase)
         {

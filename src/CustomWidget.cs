@@ -17,7 +17,7 @@ public class CustomWidget : MonoBehaviour {
     public UILabel textCustomData3;
     private float m_customData3;
 
-    private byte m_custonData4;
+    private byte m_customData4;
 
 
     public GameObject greenPre;
@@ -43,7 +43,7 @@ public class CustomWidget : MonoBehaviour {
         m_customData3 = 0;
         textCustomData3.text = "0";
 
-        m_custonData4 = 0;
+        m_customData4 = 0;
 
         greenSprite = greenPre.GetComponent<UISprite>();
         redSprite = redPre.GetComponent<UISprite>();
@@ -82,10 +82,10 @@ public class CustomWidget : MonoBehaviour {
 
         // The mirror starts at 0, so a mask of 0 never repaints and the slots keep their initial
         // red look.
-        if (m_custonData4 != m_data.mask)
+        if (m_customData4 != m_data.mask)
         {
-            m_custonData4 = m_data.mask;
-            byte[] values = GetBitValues(m_custonData4);
+            m_customData4 = m_data.mask;
+            byte[] values = GetBitValues(m_customData4);
             // Only the six low bits are shown; bits 6 and 7 from GetBitValues are ignored.
             for (int i = 0; i < 6; i++)
             {

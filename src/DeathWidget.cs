@@ -68,9 +68,9 @@ public class DeathWidget : MonoBehaviour {
             {
                 CreateWithNoKiller(info);
             }
-            else if (info.isFirstboold)   //第一滴血
+            else if (info.isFirstBlood)   //第一滴血
             {
-                CreateWithFirstBoold(info);
+                CreateWithFirstBlood(info);
             }
             else
             {
@@ -86,7 +86,7 @@ public class DeathWidget : MonoBehaviour {
         killInfo.Play(info);
     }
 
-    private void CreateWithFirstBoold(DeathInfo info)
+    private void CreateWithFirstBlood(DeathInfo info)
     {
         curShowing = GameObject.Instantiate(death_first, transform, false);
         Death_Robots killInfo = curShowing.GetComponent<Death_Robots>();
@@ -156,7 +156,7 @@ public class DeathWidget : MonoBehaviour {
         DeathInfo info = new DeathInfo();
         info.robotid_death = msg.robotid_death;
         info.robotid_killer = msg.robotid_killer;
-        info.isFirstboold = msg.bFirstBlood;
+        info.isFirstBlood = msg.bFirstBlood;
         
         // Only deathReason 12 counts as a penalty (server) kill.
         if (msg.deathReason == 12)
@@ -249,5 +249,5 @@ public class DeathInfo
     public byte robotid_killer;
 
     public bool isServerKill;
-    public bool isFirstboold;
+    public bool isFirstBlood;
 }

@@ -22,7 +22,7 @@ public class EquipItems : MonoBehaviour
 			// Adds InvEquipment if absent, so the component need not be on the object.
 			if (equip == null) equip = gameObject.AddComponent<InvEquipment>();
 
-			int qc = 12;
+			int qualityLevels = 12;
 
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
 			{
@@ -34,7 +34,7 @@ public class EquipItems : MonoBehaviour
 				{
 					InvGameItem item = new InvGameItem(id, baseItem);
 					// Random.Range with ints excludes the upper bound, giving 0 to 11.
-					item.quality = (InvGameItem.Quality)Random.Range(0, qc);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 					item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					equip.Equip(item);
 				}

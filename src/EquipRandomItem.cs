@@ -23,12 +23,12 @@ public class EquipRandomItem : MonoBehaviour
         if (items.Count == 0) return;
 
         // Create the item
-        int qc = 12;
+        int qualityLevels = 12;
         int rand = Random.Range(0, items.Count);
         InvBaseItem baseItem = items[rand];
         InvGameItem item = new InvGameItem(rand, baseItem);
         // Random quality 0 to 11; the level falls within the base item's range.
-        item.quality = (InvGameItem.Quality)Random.Range(0, qc);
+        item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
         item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
         equipment.Equip(item);
 	}

@@ -66,16 +66,16 @@ public class GuardDefence : MonoBehaviour
         }
 
         //通过基地的buff判断
-        bool bBlueBuff = HaveBuff(8, "无哨兵基地减伤符");
-        bool bRedBuff = HaveBuff(18, "无哨兵基地减伤符");
-        if (bGuardTimeBuff[0] != bBlueBuff)
+        bool bRedBuff = HaveBuff(8, "无哨兵基地减伤符");
+        bool bBlueBuff = HaveBuff(18, "无哨兵基地减伤符");
+        if (bGuardTimeBuff[0] != bRedBuff)
         {
-            bGuardTimeBuff[0] = bBlueBuff;
+            bGuardTimeBuff[0] = bRedBuff;
         }
 
-        if (bGuardTimeBuff[1] != bRedBuff)
+        if (bGuardTimeBuff[1] != bBlueBuff)
         {
-            bGuardTimeBuff[1] = bRedBuff;
+            bGuardTimeBuff[1] = bBlueBuff;
         }
 
         //基地防御buff更新

@@ -63,7 +63,7 @@ public class HeadShootInfo : MonoBehaviour
 		UpdateFrame();
 		UpdateLevel();
 		UpdateHead();
-        UpdateTureHeathImage();
+        UpdateBanImage();
         UpdateShowCountDown();
         LowHpBlink();
     }
@@ -309,7 +309,7 @@ public class HeadShootInfo : MonoBehaviour
     /// The ban mark shows only for a connected, joined robot that is not alive with death substate
     /// 8.
     /// </summary>
-    void UpdateTureHeathImage()
+    void UpdateBanImage()
     {
         if (m_data.LoginStatus != 1 || m_data.robotsData[robotid].robotStatus.connState == false ||
             m_data.robotsData[robotid].robotStatus.joinState == false)

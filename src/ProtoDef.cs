@@ -28,7 +28,7 @@ public class ProtoDef
     public const int RobotDeathNotify = 30;
     public const int ResultDataAck = 31;
     public const int JudgeMessage = 32;
-    public const int RobotStatusNotifiy = 33;
+    public const int RobotStatusNotify = 33;
     public const int RuneSyncAck = 34;
     public const int RuneNotify = 35;
     public const int RobotResurgenceNotify = 36;
@@ -70,7 +70,7 @@ public class ProtoDef
             case RobotDeathNotify: return typeof(RobotDeathNotify);
             case ResultDataAck: return typeof(ResultDataInfo);
             case JudgeMessage: return typeof(JudgeMessage);
-            case RobotStatusNotifiy: return typeof(RobotStatusNotify);
+            case RobotStatusNotify: return typeof(RobotStatusNotify);
             case RuneSyncAck: return typeof(AttackRuneStatusSyncData);
             case RuneNotify: return typeof(RuneNotify);
             case RobotResurgenceNotify: return typeof(RobotResurgenceNotify);

@@ -27,13 +27,13 @@ public class RobotInfo : MonoBehaviour {
 	void Update () {
 		if(m_level != m_dataMgr.rdata.level)
         {
-            bool isShowLevelUp = false;
+            bool isDataRefresh = false;
             // A robot ID change marks this as a data refresh. The flag then suppresses the
-            // level-up effect even though it is named isShowLevelUp.
+            // level-up effect.
             if (m_curRobotId != m_dataMgr.rdata.robotID)
             {
                 // 数据刷新，不显示upgrade动画
-                isShowLevelUp = true;
+                isDataRefresh = true;
                 m_curRobotId = m_dataMgr.rdata.robotID;
             }
 
@@ -48,7 +48,7 @@ public class RobotInfo : MonoBehaviour {
                 ShowExpAndLevel(true);
                 // The effect needs a rise from a non-zero level on the same robot. For example,
                 // going 1→2 plays it, while 0→2 after coming online does not.
-                if (m_level > preLevel && preLevel != 0 && !isShowLevelUp)
+                if (m_level > preLevel && preLevel != 0 && !isDataRefresh)
                 {
                     Instantiate(LevelUp, transform.parent.parent);
                 }

@@ -33,7 +33,7 @@ public class SupplyMiddle : MonoBehaviour {
         // check.
         if(m_parent.leftData.Supply.state == 3)
         {
-            UpdateFreeding();
+            UpdateFeeding();
         }
         else
         {
@@ -58,7 +58,7 @@ public class SupplyMiddle : MonoBehaviour {
     /// Feeding turns the count yellow and clears the message text, but leaves the message box
     /// visible.
     /// </summary>
-    void UpdateFreeding()
+    void UpdateFeeding()
     {
         if (middle_leftBulletsLabel.color != m_parent.yellowColor)
         {

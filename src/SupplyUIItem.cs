@@ -68,7 +68,7 @@ public class SupplyUIItem : MonoBehaviour
         label_add200 = btn_add200.GetComponentInChildren<UILabel>();
         #endregion
 
-        btn_compel.onClick.Add(new EventDelegate(OnOmpelAddBullet));
+        btn_compel.onClick.Add(new EventDelegate(OnCompelAddBullet));
         btn_add50.onClick.Add(new EventDelegate(OnAdd50Bullets));
         btn_add100.onClick.Add(new EventDelegate(OnAdd100Bullets));
         btn_add200.onClick.Add(new EventDelegate(OnAdd200Bullets));
@@ -102,7 +102,7 @@ public class SupplyUIItem : MonoBehaviour
 
         if (inCompel == false)
         {
-            UpdateUnOmpelState();
+            UpdateUnCompelState();
         }
         else
         {
@@ -223,7 +223,7 @@ public class SupplyUIItem : MonoBehaviour
     /// <summary>
     /// Outside compel mode the amount buttons stay locked and only the compel button is offered.
     /// </summary>
-    void UpdateUnOmpelState()
+    void UpdateUnCompelState()
     {
         if (collider_add50.enabled == true)
             DisableButton50();
@@ -294,7 +294,7 @@ public class SupplyUIItem : MonoBehaviour
         }
     }
 
-    private void OnOmpelAddBullet()
+    private void OnCompelAddBullet()
     {
         // Stays set until Disable runs, which also happens from OnDisable.
         inCompel = true;

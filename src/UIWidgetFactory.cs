@@ -48,7 +48,7 @@ public class UIWidgetFactory
         return CreatePanel("UI/HelpPanel");
     }
 
-    public static GameObject CreateSuppyPanel()
+    public static GameObject CreateSupplyPanel()
     {
         return CreatePanel("UI/SupplyPanel");
     }
@@ -63,7 +63,7 @@ public class UIWidgetFactory
         return Create("UI/OverHeatMask", parent);
     }
 
-    public GameObject CreatHitHint(Transform parent)
+    public GameObject CreateHitHint(Transform parent)
     {
         return Create("UI/HitHint", parent);
     }
@@ -79,42 +79,42 @@ public class UIWidgetFactory
         Create("UI/BlueBaseHP");
     }
 
-    public GameObject CreatMap()
+    public GameObject CreateMap()
     {
         return Create("UI/Map");
     }
 
-    public GameObject CreatMessageWidget()
+    public GameObject CreateMessageWidget()
     {
         return Create("UI/MessageWidget");
     }
 
-    public GameObject CreatBuffWidget()
+    public GameObject CreateBuffWidget()
     {
         return Create("UI/BuffWidget");
     }
 
-    public GameObject CreatOverLimitWidget()
+    public GameObject CreateOverLimitWidget()
     {
         return Create("UI/OverLimitHint");
     }
 
-    public GameObject CreatHpWidget()
+    public GameObject CreateHpWidget()
     {
         return Create("UI/HPWidget");
     }
 
-    public GameObject CreatAirplaneWidget()
+    public GameObject CreateAirplaneWidget()
     {
         return Create("UI/AirplaneWidget");
     }
 
-    public GameObject CreatDeathWidget()
+    public GameObject CreateDeathWidget()
     {
         return Create("UI/DeathWidget");
     }
 
-    public GameObject CreatShootWidget()
+    public GameObject CreateShootWidget()
     {
         return Create("UI/ShootWidget");
     }

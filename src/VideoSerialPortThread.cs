@@ -124,15 +124,15 @@ public class VideoSerialPortThread : WorkerThread
 		//获得枚举数
 		ArrayList ary = new ArrayList();
 		string s = string.Empty;
-		foreach (Process isRuning in Process.GetProcesses())
+		foreach (Process process in Process.GetProcesses())
 		{
-			s = isRuning.ProcessName;
+			s = process.ProcessName;
 			ary.Add(s);
 			if(s == ProcName )
 			{
-				if (!isRuning.CloseMainWindow())
+				if (!process.CloseMainWindow())
 				{
-					isRuning.Kill();
+					process.Kill();
 				}
 				ret = true;
 			}

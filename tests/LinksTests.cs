@@ -283,7 +283,7 @@ public class LinksTests
     {
         Assert.Equal(new[] { Commination.StudentPC, Commination.RobotClient, Commination.Server },
             new[] { 3, 0x103, 0 }.Select(id => (Commination)CommunicationUtility.GetReceiverType(id)));
-        Assert.Equal(new[] { 0x103, 17 }, new[] { 3, 0x111 }.Select(CommunicationUtility.TransfromCommunicationID));
+        Assert.Equal(new[] { 0x103, 17 }, new[] { 3, 0x111 }.Select(CommunicationUtility.TransformCommunicationID));
         Assert.Equal(100, Video2019ProtoIDConvertor.GetVideoCmdID(ProtoDef.StudentPCToClient));
         Assert.Equal(ProtoDef.StudentPCToClient, Video2019ProtoIDConvertor.GetProtoDefCmdID(100));
         Assert.Equal(0, Video2019ProtoIDConvertor.GetProtoDefCmdID(97));

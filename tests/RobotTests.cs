@@ -42,13 +42,13 @@ public class RobotTests
     public void ControllerKeysDriveTheWheels()
     {
         Load("Robot", "Robot");
-        Assert.True(Wheel("FL").IsBreak);
+        Assert.True(Wheel("FL").IsBrake);
 
         EngineHost.SetKey(KeyCode.W, true);
         Run(0.1f);
         foreach (string w in new[] { "FL", "FR", "BL", "BR" })
         {
-            Assert.False(Wheel(w).IsBreak);
+            Assert.False(Wheel(w).IsBrake);
             Assert.Equal(0f, Wheel(w).Angle, 3);
             Assert.Equal(30f, Wheel(w).Torque, 3);
         }
@@ -68,8 +68,8 @@ public class RobotTests
 
         EngineHost.SetKey(KeyCode.S, false);
         Run(0.1f);
-        Assert.True(Wheel("FL").IsBreak);
-        Assert.True(Wheel("BR").IsBreak);
+        Assert.True(Wheel("FL").IsBrake);
+        Assert.True(Wheel("BR").IsBrake);
     }
 
     [Fact]

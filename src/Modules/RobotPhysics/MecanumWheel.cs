@@ -8,16 +8,16 @@ namespace Modules.RobotPhysics
     /// </summary>
     public class MecanumWheel : MonoBehaviour
     {
-        public bool IsBreak
+        public bool IsBrake
         {
             get
             {
-                return mIsBreak;
+                return mIsBrake;
             }
 
             set
             {
-                mIsBreak = value;
+                mIsBrake = value;
             }
         }
 
@@ -60,7 +60,7 @@ namespace Modules.RobotPhysics
             }
         }
 
-        private bool mIsBreak;
+        private bool mIsBrake;
         private float mAngle;
         private float mTorque;
         private float mOffset;

@@ -128,7 +128,7 @@ namespace Modules.RobotPhysics
         private Transform mUnderpan;
 
         private Rigidbody mUnderpanRigidbody;
-        private Rigidbody mGimbleRigidbody;
+        private Rigidbody mGimbalRigidbody;
 
         MecanumWheel flWheel;
         MecanumWheel frWheel;
@@ -169,7 +169,7 @@ namespace Modules.RobotPhysics
             mBullet = mGun.Find("BulletTransform");
 
             mUnderpanRigidbody = mUnderpan.GetComponent<Rigidbody>();
-            mGimbleRigidbody = mGimbal.GetComponent<Rigidbody>();
+            mGimbalRigidbody = mGimbal.GetComponent<Rigidbody>();
         }
 
         void Update()
@@ -185,11 +185,11 @@ namespace Modules.RobotPhysics
         public void Move(float throttle, float roll, float pitch, float yaw, UnderpanMode underpanMode = UnderpanMode.UnderpanModeYawFollow)
         {
             // Pitch alone does not release the brakes; only throttle, roll or yaw do.
-            bool hault = (throttle == 0 && roll == 0 && yaw == 0);
-            flWheel.IsBreak = hault;
-            frWheel.IsBreak = hault;
-            blWheel.IsBreak = hault;
-            brWheel.IsBreak = hault;
+            bool halt = (throttle == 0 && roll == 0 && yaw == 0);
+            flWheel.IsBrake = halt;
+            frWheel.IsBrake = halt;
+            blWheel.IsBrake = halt;
+            brWheel.IsBrake = halt;
 
             // Input is scaled by the last curve key's value, mapped through the curve, then its
             // sign restored: throttle 30 with a last key of 30 evaluates the curve at 1.
@@ -198,7 +198,7 @@ namespace Modules.RobotPhysics
             var rollMax = mRollCurve.keys[mRollCurve.keys.Length - 1].value;
             roll = mRollCurve.Evaluate((Mathf.Abs(roll) / rollMax)) * (roll > 0 ? 1 : -1);
 
-            if (!hault)
+            if (!halt)
             {
                 Vector3 flForce = Vector3.zero;
                 Vector3 frForce = Vector3.zero;
@@ -243,7 +243,7 @@ namespace Modules.RobotPhysics
             if (underpanMode != UnderpanMode.UnderpanModeAngularVelocity)
             {
                 // In AngularVelocity mode the gimbal's angular velocity is left as it is.
-                mGimbleRigidbody.angularVelocity = -mGimbal.up * yaw * 0.5f;
+                mGimbalRigidbody.angularVelocity = -mGimbal.up * yaw * 0.5f;
             }
 
             mGimbalHead.localRotation *= Quaternion.Euler(pitch * 0.5f, 0, 0);
@@ -281,7 +281,7 @@ namespace Modules.RobotPhysics
                     {
                         if (mGimbal.localRotation.eulerAngles.y <= 360)
                         {
-                            mGimbleRigidbody.angularVelocity = Vector3.zero;
+                            mGimbalRigidbody.angularVelocity = Vector3.zero;
                             mGimbal.localRotation = Quaternion.Euler(new Vector3(0, 170, 0));
                         }
                     }
@@ -293,7 +293,7 @@ namespace Modules.RobotPhysics
                     {
                         if (mGimbal.localRotation.eulerAngles.y >= 0)
                         {
-                            mGimbleRigidbody.angularVelocity = Vector3.zero;
+                            mGimbalRigidbody.angularVelocity = Vector3.zero;
                             mGimbal.localRotation = Quaternion.Euler(new Vector3(0, -170, 0));
                         }
                     }
