@@ -27,7 +27,7 @@ public class AirplaneWidget : MonoBehaviour
 		airplaneStatus = m_data.airplaneStatus;
 
 		// Only robotType 5, once it has joined, gets a drone panel.
-		if(robotType == 5 && m_data.rdata.robotStatus.joinState)
+		if(robotType == RobotType.ROBOT_TYPE_PLANE && m_data.rdata.robotStatus.joinState)
 		{
 			SetStatus(airplaneStatus);
 		}
@@ -52,7 +52,7 @@ public class AirplaneWidget : MonoBehaviour
 	void Update ()
 	{
 		UpdateRobotType ();
-		if (robotType == 5 && m_data.rdata.robotStatus.joinState) {
+		if (robotType == RobotType.ROBOT_TYPE_PLANE && m_data.rdata.robotStatus.joinState) {
 			UpdateAirplaneStatus ();
 		}
 		else {

@@ -56,7 +56,7 @@ public class BaseHPSlider : MonoBehaviour {
             {
                 return;
             }
-            if(m_teamID == 1)
+            if(m_teamID == TeamIDType.TeamRed)
             {
                 hpslider.sprite = spRed;
             }
@@ -71,7 +71,7 @@ public class BaseHPSlider : MonoBehaviour {
     void Update () {
         // Team 1 reads base data from robotsData[8] and team 2 from robotsData[18]. Any other team
         // id never updates.
-        if(m_teamID == 1)
+        if(m_teamID == TeamIDType.TeamRed)
         {
             // The text and bar are rewritten only when HP changes. Because m_hp starts at 0, a
             // base at 0 HP never refreshes the bar.
@@ -92,7 +92,7 @@ public class BaseHPSlider : MonoBehaviour {
                 }
             }
         }
-        else if(m_teamID == 2)
+        else if(m_teamID == TeamIDType.TeamBlue)
         {
             if(m_hp !=  m_data.robotsData[18].curHP)
             {

@@ -11,7 +11,7 @@ public class BattleFightingState : ProgressBaseState
 
     public BattleFightingState(BattleState parent) : base(parent)
     {
-        m_data.GameProgressStatus = 5;
+        m_data.GameProgressStatus = GameProgressType.BATTLE;
         m_fightObj = GameObject.Instantiate(m_parent.prefabFighting, m_parent.transform, false);
         m_fightObj.transform.SetAsLastSibling();
     }

@@ -199,7 +199,7 @@ public class BattlePanel : MonoBehaviour
 
         // This timer advances only while LoginStatus is 1 and is reset by OnServerSync. A gap
         // longer than 2 seconds logs out and clears every robot's data.
-        if (m_data.LoginStatus == 1)
+        if (m_data.LoginStatus == (int)LoginStatus.LOGIN)
         {
             m_heartTime += Time.deltaTime;
             if (m_heartTime > 2.0f)
@@ -243,7 +243,7 @@ public class BattlePanel : MonoBehaviour
 
         // Weapon selection with keys 1 and 2 applies only to robotType 2, and only while
         // LoginStatus is 1.
-        if(m_data.LoginStatus == 1 && m_data.rdata.robotType == 2)
+        if(m_data.LoginStatus == (int)LoginStatus.LOGIN && m_data.rdata.robotType == RobotType.RobotHero)
         {
             if (Input.GetKeyDown(KeyCode.Alpha1))
             {
@@ -399,7 +399,7 @@ public class BattlePanel : MonoBehaviour
         // without one while LoginStatus is 1.
         m_heartTime = 0.0f;
         //time of count down
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             // The countdown is rounded up, so 3.2 seconds left shows as 4 and reaches 0 only when
             // no time remains.
@@ -607,10 +607,10 @@ public class BattlePanel : MonoBehaviour
         {
             // Over-limit types 6 and 8 flash the hit hint with -1 in place of an armor number.
             // Other types are ignored.
-            case 6:
+            case HpChangeType.OVER_POWER:
                 hitHintWidget.PlayHitEffect(-1);
                 break;
-            case 8:
+            case HpChangeType.OVER_SPEED:
                 hitHintWidget.PlayHitEffect(-1);
                 break;
         }
@@ -715,7 +715,7 @@ public class BattlePanel : MonoBehaviour
         string deathReason = string.Empty;
 
         // Death reason 12 is labelled as sent off. Every other reason is labelled as killed.
-        if (proto.deathReason == 12)
+        if (proto.deathReason == HpChangeType.SERVER_KILL)
         {
             deathReason = "被罚下";
         }
@@ -761,11 +761,11 @@ public class BattlePanel : MonoBehaviour
         string msg = String.Empty;
         // Rune 23 counts as the enemy's rune for team 1, and rune 22 counts as the enemy's rune
         // for team 2. The "敌方" prefix is added to the lookup key.
-        if (m_data.ClientTeamID == 1 && proto.runeId == 23)
+        if (m_data.ClientTeamID == TeamIDType.TeamRed && proto.runeId == 23)
         {
             teamFlag = "敌方";
         }
-        if (m_data.ClientTeamID == 2 && proto.runeId == 22)
+        if (m_data.ClientTeamID == TeamIDType.TeamBlue && proto.runeId == 22)
         {
             teamFlag = "敌方";
         }

@@ -33,7 +33,7 @@ public class BattleState : MonoBehaviour
             m_state = null;
         }
 
-        if (progress == 5)
+        if (progress == GameProgressType.BATTLE)
         {
             m_state = new BattleFightingState(this);
         }

@@ -94,7 +94,7 @@ public class DeathWidget : MonoBehaviour {
 
         // The ClientTeamID values 1 and 2 are red and blue; a red client sees an id of 11 or
         // higher (a blue death) as first blood for its own team.
-        if (m_dataMgr.ClientTeamID == 1)//红
+        if (m_dataMgr.ClientTeamID == TeamIDType.TeamRed)//红
         {
             if (info.robotid_death >= 11)
             {
@@ -106,7 +106,7 @@ public class DeathWidget : MonoBehaviour {
             }
         }
 
-        if (m_dataMgr.ClientTeamID == 2)//蓝
+        if (m_dataMgr.ClientTeamID == TeamIDType.TeamBlue)//蓝
         {
             if (info.robotid_death >= 11)
             {
@@ -159,7 +159,7 @@ public class DeathWidget : MonoBehaviour {
         info.isFirstBlood = msg.bFirstBlood;
         
         // Only deathReason 12 counts as a penalty (server) kill.
-        if (msg.deathReason == 12)
+        if (msg.deathReason == HpChangeType.SERVER_KILL)
         {
             info.isServerKill = true;
         }
@@ -181,7 +181,7 @@ public class DeathWidget : MonoBehaviour {
         // Base 8 belongs to red; any other base id is treated as blue.
         if (msg.baseid == 8)
         {
-            if (m_dataMgr.ClientTeamID == 1)//红
+            if (m_dataMgr.ClientTeamID == TeamIDType.TeamRed)//红
             {
                 camp = "我方";
             }
@@ -192,7 +192,7 @@ public class DeathWidget : MonoBehaviour {
         }
         else
         {
-            if (m_dataMgr.ClientTeamID == 2)//蓝
+            if (m_dataMgr.ClientTeamID == TeamIDType.TeamBlue)//蓝
             {
                 camp = "我方";
             }
@@ -224,7 +224,7 @@ public class DeathWidget : MonoBehaviour {
     {
         CurrentProgress msg = (CurrentProgress)ev.proto;
         // Progress 5 clears the per-robot penalty-death flags so a new round can show them again.
-        if (msg.curProgress == 5)
+        if (msg.curProgress == GameProgressType.BATTLE)
         {
             ResetServerKill();
         }

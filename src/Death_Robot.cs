@@ -59,19 +59,19 @@ public class Death_Robot : MonoBehaviour {
         // that can arrive.
         switch (m_data.robotsData[info.robotid_death].robotType)
         {
-            case 1:
+            case RobotType.ROBOT_TYPE_INFANTRY:
                 path += "infantry_head";
                 break;
-            case 2:
+            case RobotType.ROBOT_TYPE_HERO:
                 path += "hero_head";
                 break;
-            case 3:
+            case RobotType.ROBOT_TYPE_SAPPER:
                 path += "sapper_head";
                 break;
-            case 5:
+            case RobotType.ROBOT_TYPE_PLANE:
                 path += "plane_head";
                 break;
-            case 4:
+            case RobotType.ROBOT_TYPE_SENTRY:
                 path += "sentry_head";
                 break;
         }

@@ -103,19 +103,19 @@ public class Death_Robots : MonoBehaviour {
         // This lookup needs m_data, so GetRobotInfo must run only after Play has assigned it.
         switch (m_data.robotsData[robotId].robotType)
         {
-            case 1:
+            case RobotType.ROBOT_TYPE_INFANTRY:
                 iconPath = iconPrefix + "infantry_head";
                 break;
-            case 2:
+            case RobotType.ROBOT_TYPE_HERO:
                 iconPath = iconPrefix + "hero_head";
                 break;
-            case 3:
+            case RobotType.ROBOT_TYPE_SAPPER:
                 iconPath = iconPrefix + "sapper_head";
                 break;
-            case 5:
+            case RobotType.ROBOT_TYPE_PLANE:
                 iconPath = iconPrefix + "plane_head";
                 break;
-            case 4:
+            case RobotType.ROBOT_TYPE_SENTRY:
                 iconPath = iconPrefix + "sentry_head";
                 break;
         }

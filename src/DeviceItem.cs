@@ -23,25 +23,25 @@ public class DeviceItem : MonoBehaviour
         string name = string.Empty;
         switch (deviceType)
         {
-            case 2:
+            case DeviceType.STRIKE_SENSOR:
                 name = "装甲";
                 break;
-            case 3:
+            case DeviceType.SPEED_CHECKER:
                 name = "测速";
                 break;
-            case 4:
+            case DeviceType.RFID:
                 name = "RFID";
                 break;
-            case 5:
+            case DeviceType.BLOOD_BAR:
                 name = "血量";
                 break;
-            case 6:
+            case DeviceType.CAMERA:
                 name = "相机";
                 break;
-            case 8:
+            case DeviceType.WIRELESS_LINK:
                 name = "WIFI";
                 break;
-            case 14:
+            case DeviceType.UWB:
                 name = "UWB";
                 break;
         }
@@ -54,25 +54,25 @@ public class DeviceItem : MonoBehaviour
         bool online = false;
         switch (m_deviceType)
         {
-            case 2:
+            case DeviceType.STRIKE_SENSOR:
                 online = module.strike[m_index];
                 break;
-            case 3:
+            case DeviceType.SPEED_CHECKER:
                 online = module.shooterDetect[m_index];
                 break;
-            case 4:
+            case DeviceType.RFID:
                 online = module.rfid[m_index];
                 break;
-            case 5:
+            case DeviceType.BLOOD_BAR:
                 online = module.blood[m_index];
                 break;
-            case 6:
+            case DeviceType.CAMERA:
                 online = module.camera;
                 break;
-            case 8:
+            case DeviceType.WIRELESS_LINK:
                 online = module.wifiModule;
                 break;
-            case 14:
+            case DeviceType.UWB:
                 online = module.uwb;
                 break;
         }

@@ -46,14 +46,14 @@ public class DeviceStatusManager : MonoBehaviour
         if (client_conn != m_data.LoginStatus)
         {
             client_conn = m_data.LoginStatus;
-            if (client_conn != 1)
+            if (client_conn != (int)LoginStatus.LOGIN)
             {
                 ClearData();
                 DestroyAllItem();
             }
         }
 
-        if (robot_conn == true && client_conn == 1)
+        if (robot_conn == true && client_conn == (int)LoginStatus.LOGIN)
         {
             if (strikeNum != m_data.rdata.robotModule.strikeNum)
             {
@@ -109,7 +109,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(2, i);
+            item.Init(DeviceType.STRIKE_SENSOR, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -120,7 +120,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(3, i);
+            item.Init(DeviceType.SPEED_CHECKER, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -131,7 +131,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(5, i);
+            item.Init(DeviceType.BLOOD_BAR, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -142,7 +142,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(4, i);
+            item.Init(DeviceType.RFID, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -153,7 +153,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(14, i);
+            item.Init(DeviceType.UWB, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -164,7 +164,7 @@ public class DeviceStatusManager : MonoBehaviour
         {
             GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
             DeviceItem item = obj.GetComponent<DeviceItem>();
-            item.Init(6, i);
+            item.Init(DeviceType.CAMERA, i);
             list_deviceItem.Add(obj);
         }
     }
@@ -173,7 +173,7 @@ public class DeviceStatusManager : MonoBehaviour
     {
         GameObject obj = GameObject.Instantiate(prefab_device, grid_device.transform, false);
         DeviceItem item = obj.GetComponent<DeviceItem>();
-        item.Init(8, 0);
+        item.Init(DeviceType.WIRELESS_LINK, 0);
         list_deviceItem.Add(obj);
     }
 

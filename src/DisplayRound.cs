@@ -50,7 +50,7 @@ public class DisplayRound : MonoBehaviour
     {
         // Status 6 starts a new match, and OnGameStatusChange resets the strip then. Polling is
         // skipped so the reset is not overwritten.
-        if (m_data.GameProgressStatus == 6)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE_VALIDATE)
         {
             return;
         }
@@ -129,7 +129,7 @@ public class DisplayRound : MonoBehaviour
     void OnGameStatusChange(RecvProtoEvent ev)
     {
         var msg = (CurrentProgress)ev.proto;
-        if (msg.curProgress == 6)
+        if (msg.curProgress == GameProgressType.BATTLE_VALIDATE)
         {
             InitRound();
 
@@ -200,15 +200,15 @@ public class DisplayRound : MonoBehaviour
 
             if (i < 7)
             {
-                if (record_data[i] == 1)
+                if (record_data[i] == GameWinType.WINNER_RED)
                 {
                     go.GetComponent<UISprite>().spriteName = "victory_red";
                 }
-                else if (record_data[i] == 2)
+                else if (record_data[i] == GameWinType.WINNER_BLUE)
                 {
                     go.GetComponent<UISprite>().spriteName = "victory_blue";
                 }
-                else if (record_data[i] == 3)
+                else if (record_data[i] == GameWinType.Tie)
                 {
                     go.GetComponent<UISprite>().spriteName = "victory_tie";
                 }

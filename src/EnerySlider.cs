@@ -31,7 +31,7 @@ public class EnerySlider : MonoBehaviour {
 
             // Type 3 stays white at all times; other types turn red once the bar is at or below
             // 80%.
-            if(m_data.rdata.robotType == 3)
+            if(m_data.rdata.robotType == RobotType.ROBOT_TYPE_SAPPER)
             {
                 imgSlider.color = Color.white;
                 txt_enery.color = Color.white;

@@ -27,18 +27,18 @@ public class GameTimeWidget : MonoBehaviour
         if (m_data.ClientTeamID != 0 && m_teamID != m_data.ClientTeamID)
         {
             m_teamID = m_data.ClientTeamID;
-            if (m_teamID == 1)
+            if (m_teamID == TeamIDType.TeamRed)
             {
                 SetTeamColor("red");
             }
-            else if (m_teamID == 2)
+            else if (m_teamID == TeamIDType.TeamBlue)
             {
                 SetTeamColor("blue");
             }
         }
 
         // The countdown is shown only in progress status 5; otherwise it is reset once to 0:00.
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             if (m_seconds != m_data.GameCountDownTime)
             {

@@ -51,7 +51,7 @@ public class GuardInfo : MonoBehaviour
 
     private void UpdateHPByDirect()
     {
-        if (m_data.LoginStatus != 1 || !m_data.robotsData[robotid].robotStatus.connState)
+        if (m_data.LoginStatus != (int)LoginStatus.LOGIN || !m_data.robotsData[robotid].robotStatus.connState)
         {
             SetDisable();
             return;
@@ -82,7 +82,7 @@ public class GuardInfo : MonoBehaviour
 
     private void UpdateHPByGradually()
     {
-        if (m_data.LoginStatus != 1 || !m_data.robotsData[robotid].robotStatus.connState)
+        if (m_data.LoginStatus != (int)LoginStatus.LOGIN || !m_data.robotsData[robotid].robotStatus.connState)
         {
             SetDisable();
             return;
@@ -140,7 +140,7 @@ public class GuardInfo : MonoBehaviour
     private void UpdateHead()
     {
         // Requires joinState on top of the connection checks done by the HP updates.
-        if (m_data.LoginStatus != 1 || !m_data.robotsData[robotid].robotStatus.connState || !m_data.robotsData[robotid].robotStatus.joinState)
+        if (m_data.LoginStatus != (int)LoginStatus.LOGIN || !m_data.robotsData[robotid].robotStatus.connState || !m_data.robotsData[robotid].robotStatus.joinState)
         {
             SetDisable();
             return;

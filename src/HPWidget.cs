@@ -15,7 +15,7 @@ public class HPWidget : MonoBehaviour {
 
         // Robot types 5 and 0 have no HP widget; the type is polled every frame so the widget
         // follows later type changes.
-        if (robotType== 5 || robotType == 0)
+        if (robotType== RobotType.RobotUnmanned || robotType == RobotType.None)
         {
             hpWidght.SetActive(false);
         }
@@ -31,7 +31,7 @@ public class HPWidget : MonoBehaviour {
         if (robotType != m_data.rdata.robotType)
         {
             robotType = m_data.rdata.robotType;
-            if (robotType == 5 || robotType == 0)
+            if (robotType == RobotType.RobotUnmanned || robotType == RobotType.None)
             {
                 hpWidght.SetActive(false);
             }

@@ -126,7 +126,7 @@ public class HeadShootInfo : MonoBehaviour
 
     void UpdateShowCountDown()
     {
-        if (m_data.robotsData[robotid].robotStatus.deathSubState == 5)
+        if (m_data.robotsData[robotid].robotStatus.deathSubState == RobotDeathType.Reliving)
         {
 
             robotRebornTime.gameObject.SetActive(true);
@@ -155,7 +155,7 @@ public class HeadShootInfo : MonoBehaviour
 	/// </summary>
 	void UpdateHP() {
         if (m_data.robotsData[robotid].robotStatus.connState == false ||
-            m_data.LoginStatus != 1)
+            m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
 			cur_hp = 0;
 			robotHP.fillAmount = 0;
@@ -176,7 +176,7 @@ public class HeadShootInfo : MonoBehaviour
 	/// </summary>
 	void UpdateFrame(){
 		if (m_data.robotsData[robotid].robotStatus.connState == false ||
-            m_data.LoginStatus != 1)
+            m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
 			robotBG.color = Color.gray;
 		} else if (cur_hp == 0){
@@ -199,7 +199,7 @@ public class HeadShootInfo : MonoBehaviour
 	/// </summary>
 	void UpdateLevel(){
         if (m_data.robotsData[robotid].robotStatus.connState == false ||
-            m_data.LoginStatus != 1)
+            m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
 			if (level != null)
 				Destroy(level);
@@ -228,7 +228,7 @@ public class HeadShootInfo : MonoBehaviour
 
 	void UpdateHead(){
         if (m_data.robotsData[robotid].robotStatus.connState == false ||
-            m_data.LoginStatus != 1)
+            m_data.LoginStatus != (int)LoginStatus.LOGIN)
 		{
 			robotHead.atlas = grayAtlas;
 			robotHead.spriteName = "No_connection";
@@ -239,19 +239,19 @@ public class HeadShootInfo : MonoBehaviour
 		if (m_data.robotsData[robotid].curHP == 0) {
 			robotHead.atlas = grayAtlas;
 			switch (m_data.robotsData[robotid].robotType) {
-			case 2:
+			case RobotType.ROBOT_TYPE_HERO:
 				robotHead.spriteName = "Gray_hero_head";
 				break;
-			case 1:
+			case RobotType.ROBOT_TYPE_INFANTRY:
 				robotHead.spriteName = "Gray_infantry_head";
 				break;
-			case 3:
+			case RobotType.ROBOT_TYPE_SAPPER:
 				robotHead.spriteName = "Gray_sapper_head";
 				break;
-			case 5:
+			case RobotType.ROBOT_TYPE_PLANE:
 				robotHead.spriteName = "Gray_plane_head";
 				break;
-			case 4:
+			case RobotType.ROBOT_TYPE_SENTRY:
 				robotHead.spriteName = "Gray_sentry_head";
 				break;
 			default:
@@ -261,19 +261,19 @@ public class HeadShootInfo : MonoBehaviour
 			if (robotid < 10) {
 				robotHead.atlas = redAtlas;
 				switch (m_data.robotsData[robotid].robotType) {
-				case 2:
+				case RobotType.ROBOT_TYPE_HERO:
 					robotHead.spriteName = "Red_hero_head";
 					break;
-				case 1:
+				case RobotType.ROBOT_TYPE_INFANTRY:
 					robotHead.spriteName = "Red_infantry_head";
 					break;
-				case 3:
+				case RobotType.ROBOT_TYPE_SAPPER:
 					robotHead.spriteName = "Red_sapper_head";
 					break;
-				case 5:
+				case RobotType.ROBOT_TYPE_PLANE:
 					robotHead.spriteName = "Red_plane_head";
 					break;
-				case 4:
+				case RobotType.ROBOT_TYPE_SENTRY:
 					robotHead.spriteName = "Red_sentry_head";
 					break;
 				default:
@@ -282,19 +282,19 @@ public class HeadShootInfo : MonoBehaviour
 			} else {
 				robotHead.atlas = blueAtlas;
 				switch (m_data.robotsData[robotid].robotType) {
-				case 2:
+				case RobotType.ROBOT_TYPE_HERO:
 					robotHead.spriteName = "Blue_hero_head";
 					break;
-				case 1:
+				case RobotType.ROBOT_TYPE_INFANTRY:
 					robotHead.spriteName = "Blue_infantry_head";
 					break;
-				case 3:
+				case RobotType.ROBOT_TYPE_SAPPER:
 					robotHead.spriteName = "Blue_sapper_head";
 					break;
-				case 5:
+				case RobotType.ROBOT_TYPE_PLANE:
 					robotHead.spriteName = "Blue_plane_head";
 					break;
-				case 4:
+				case RobotType.ROBOT_TYPE_SENTRY:
 					robotHead.spriteName = "Blue_sentry_head";
 					break;
 				default:
@@ -311,7 +311,7 @@ public class HeadShootInfo : MonoBehaviour
     /// </summary>
     void UpdateBanImage()
     {
-        if (m_data.LoginStatus != 1 || m_data.robotsData[robotid].robotStatus.connState == false ||
+        if (m_data.LoginStatus != (int)LoginStatus.LOGIN || m_data.robotsData[robotid].robotStatus.connState == false ||
             m_data.robotsData[robotid].robotStatus.joinState == false)
         {
             if (robotBan != null)
@@ -323,7 +323,7 @@ public class HeadShootInfo : MonoBehaviour
 
         if (m_data.robotsData[robotid].robotStatus.survivalState == false)
         {
-            if (m_data.robotsData[robotid].robotStatus.deathSubState == 8)
+            if (m_data.robotsData[robotid].robotStatus.deathSubState == RobotDeathType.DeathByServerKill)
             {
                 if (robotBan != null)
                 {

@@ -40,11 +40,11 @@ public class HorizontalHPSlider : MonoBehaviour
 
         // Guard slots follow the same layout: 7 for team 1, 17 for team 2. Any other teamID leaves
         // the guard unset.
-        if (teamID == 1)
+        if (teamID == TeamIDType.TeamRed)
         {
             guard.SetSlotBaseInfo(7);
         }
-        else if (teamID == 2)
+        else if (teamID == TeamIDType.TeamBlue)
         {
             guard.SetSlotBaseInfo(17);
         }
@@ -79,11 +79,11 @@ public class HorizontalHPSlider : MonoBehaviour
         if (teamID == m_data.ClientTeamID)
         {
             RobotUIData mydata = null;
-            if (m_data.ClientTeamID == 1)
+            if (m_data.ClientTeamID == TeamIDType.TeamRed)
             {
                 mydata = m_data.robotsData[8];
             }
-            else if (m_data.ClientTeamID == 2)
+            else if (m_data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 mydata = m_data.robotsData[18];
             }
@@ -123,12 +123,12 @@ public class HorizontalHPSlider : MonoBehaviour
     {
         RobotUIData baseData = null;
 
-        if (teamID == 1)
+        if (teamID == TeamIDType.TeamRed)
         {
             baseData = m_data.robotsData[8];
         }
 
-        if (teamID == 2)
+        if (teamID == TeamIDType.TeamBlue)
         {
             baseData = m_data.robotsData[18];
         }
@@ -171,7 +171,7 @@ public class HorizontalHPSlider : MonoBehaviour
     /// </summary>
     private void UpdateDefenseLabel()
     {
-        if (m_data.GameProgressStatus != 5)
+        if (m_data.GameProgressStatus != GameProgressType.BATTLE)
         {
             shiledUI.gameObject.SetActive(false);
             return;
@@ -179,12 +179,12 @@ public class HorizontalHPSlider : MonoBehaviour
 
         RobotUIData baseData = null;
 
-        if (teamID == 1)
+        if (teamID == TeamIDType.TeamRed)
         {
             baseData = m_data.robotsData[8];
         }
 
-        if (teamID == 2)
+        if (teamID == TeamIDType.TeamBlue)
         {
             baseData = m_data.robotsData[18];
         }
@@ -274,7 +274,7 @@ public class HorizontalHPSlider : MonoBehaviour
     /// </summary>
     private void UpdateShieldStatus()
     {
-        RobotUIData baseData = teamID == 1 ? m_data.robotsData[8] : m_data.robotsData[18];
+        RobotUIData baseData = teamID == TeamIDType.TeamRed ? m_data.robotsData[8] : m_data.robotsData[18];
         int status = GetBuffIndexByKey(baseData, "基地永久无敌符") != -1 || GetBuffIndexByKey(baseData, "基地临时无敌符") != -1 ? 1 : 0;
         if (status != m_shieldStatus)
         {
@@ -297,7 +297,7 @@ public class HorizontalHPSlider : MonoBehaviour
     {
         var msg = (CurrentProgress)ev.proto;
         // Progress values 1 to 4 all reset the shield and bring back the guard and HP text.
-        if (msg.curProgress == 1 || msg.curProgress == 2 || msg.curProgress == 4 || msg.curProgress == 3)
+        if (msg.curProgress == GameProgressType.FREE || msg.curProgress == GameProgressType.PREPARE || msg.curProgress == GameProgressType.FREEZE || msg.curProgress == GameProgressType.SELFCHECK)
         {
             shiledLabel.text = string.Empty;
             shiledUI.gameObject.SetActive(false);

@@ -30,7 +30,7 @@ public class LoginManager
     {
         ClientDataManager data = ClientDataManager.Instance;
         data.ClientUserID = robotId;
-        data.ClientTeamID = (byte)(robotId < 10 ? 1 : 2);
+        data.ClientTeamID = robotId < 10 ? TeamIDType.TeamRed : TeamIDType.TeamBlue;
         data.LoginStatus = (int)LoginStatus.LOGIN;
 
         LoginReq req = new LoginReq();

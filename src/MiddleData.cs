@@ -49,19 +49,19 @@ public class MiddleData : MonoBehaviour
 
         // The winner label depends only on winner. ClientTeamID does not change the text, and any
         // other winner value reads as a draw.
-        if (winner == 1 && m_data.ClientTeamID == 1)
+        if (winner == GameWinType.WINNER_RED && m_data.ClientTeamID == TeamIDType.TeamRed)
         {
             txt_winnerLabel.text = LanguageManager.GetString("红方胜利");
         }
-        else if (winner == 2 && m_data.ClientTeamID == 2)
+        else if (winner == GameWinType.WINNER_BLUE && m_data.ClientTeamID == TeamIDType.TeamBlue)
         {
             txt_winnerLabel.text = LanguageManager.GetString("蓝方胜利");
         }
-        else if (winner == 1 && m_data.ClientTeamID == 2)
+        else if (winner == GameWinType.WINNER_RED && m_data.ClientTeamID == TeamIDType.TeamBlue)
         {
             txt_winnerLabel.text = LanguageManager.GetString("红方胜利");
         }
-        else if (winner == 2 && m_data.ClientTeamID == 1)
+        else if (winner == GameWinType.WINNER_BLUE && m_data.ClientTeamID == TeamIDType.TeamRed)
         {
             txt_winnerLabel.text= LanguageManager.GetString("蓝方胜利");
         }
@@ -93,15 +93,15 @@ public class MiddleData : MonoBehaviour
             if (i < 7)
             {
                 Debug.Log(m_data.result_records[i]);
-                if (m_data.result_records[i] == 1)
+                if (m_data.result_records[i] == GameWinType.WINNER_RED)
                 {
                     go.GetComponent<Image>().sprite = SpritesManager.GetSprite_Static("Red_Logo");
                 }
-                else if (m_data.result_records[i] == 2)
+                else if (m_data.result_records[i] == GameWinType.WINNER_BLUE)
                 {
                     go.GetComponent<Image>().sprite = SpritesManager.GetSprite_Static("Blue_Logo");
                 }
-                else if (m_data.result_records[i] == 3)
+                else if (m_data.result_records[i] == GameWinType.Tie)
                 {
                     go.GetComponent<Image>().sprite = SpritesManager.GetSprite_Static("game_validate_tie");
                 }

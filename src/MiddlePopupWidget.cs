@@ -79,15 +79,15 @@ public class MiddlePopupWidget : MonoBehaviour
         if (redRuneStatus != m_data.attackRuneStatus[0].status)
         {
             redRuneStatus = m_data.attackRuneStatus[0].status;
-            if (m_data.ClientTeamID == 1)
+            if (m_data.ClientTeamID == TeamIDType.TeamRed)
             {
                 // Only status 3 shows the small rune and only status 7 the big one. Other values
                 // just update the cache.
-                if (redRuneStatus == 3)
+                if (redRuneStatus == AttackRuneLogicState.Small_Achieved)
                 {
                     ShowSmallAttackRune();
                 }
-                else if (redRuneStatus == 7)
+                else if (redRuneStatus == AttackRuneLogicState.Big_Achieved)
                 {
                     ShowBigAttackRune();
                 }
@@ -97,13 +97,13 @@ public class MiddlePopupWidget : MonoBehaviour
         if (blueRuneStatus != m_data.attackRuneStatus[1].status)
         {
             blueRuneStatus = m_data.attackRuneStatus[1].status;
-            if (m_data.ClientTeamID == 2)
+            if (m_data.ClientTeamID == TeamIDType.TeamBlue)
             {
-                if (blueRuneStatus == 3)
+                if (blueRuneStatus == AttackRuneLogicState.Small_Achieved)
                 {
                     ShowSmallAttackRune();
                 }
-                else if (blueRuneStatus == 7)
+                else if (blueRuneStatus == AttackRuneLogicState.Big_Achieved)
                 {
                     ShowBigAttackRune();
                 }

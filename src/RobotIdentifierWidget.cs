@@ -67,7 +67,7 @@ public class RobotIdentifierWidget : MonoBehaviour {
     void UpdateExpbar()
     {
         if (m_data.robotsData[m_robotID].robotStatus.connState == false
-            || m_data.LoginStatus != 1)
+            || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             expbar.gameObject.SetActive(false);
             return;
@@ -108,7 +108,7 @@ public class RobotIdentifierWidget : MonoBehaviour {
     private void UpdateHead()
     {
         if (m_data.robotsData[m_robotID].robotStatus.connState == false
-            || m_data.LoginStatus != 1)
+            || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             imgHeadIcon.spriteName = "No_connection";
             return;
@@ -195,7 +195,7 @@ public class RobotIdentifierWidget : MonoBehaviour {
     private void UpdateLevel()
     {
         if (m_data.robotsData[m_robotID].robotStatus.connState == false
-            || m_data.LoginStatus != 1)
+            || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             // Destroy runs at frame end, but the stale reference is replaced or ignored on the
             // next change.
@@ -294,7 +294,7 @@ public class RobotIdentifierWidget : MonoBehaviour {
     void UpdateWarning()
     {
         if (m_data.robotsData[m_robotID].robotStatus.connState == false
-            || m_data.LoginStatus != 1)
+            || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             // The card is destroyed while offline, and m_warningCredit is cleared so that the
             // credit after reconnect brings the card back.

@@ -31,7 +31,7 @@ public class SupplyMiddle : MonoBehaviour {
         UpdateBulletNumber();
         // State 3 is treated as feeding in progress. Every other state runs the forced-supply
         // check.
-        if(m_parent.leftData.Supply.state == 3)
+        if(m_parent.leftData.Supply.state == (int)SupplyStatus.Feeding)
         {
             UpdateFeeding();
         }

@@ -116,11 +116,11 @@ public class SupplyUIItem : MonoBehaviour
     bool CheckIsAddingBullets()
     {
         bool result = false;
-        if (itemstate == ItemState.left && m_parent.leftData.Supply.state == 3)
+        if (itemstate == ItemState.left && m_parent.leftData.Supply.state == (int)SupplyStatus.Feeding)
         {
             result = true;
         }
-        if (itemstate == ItemState.right && m_parent.rightData.Supply.state == 3)
+        if (itemstate == ItemState.right && m_parent.rightData.Supply.state == (int)SupplyStatus.Feeding)
         {
             result = true;
         }

@@ -62,10 +62,10 @@ public class SupplyWidget : MonoBehaviour
         {
             ClientOffline("未连接服务器");
             m_client_connection = m_data.LoginStatus;
-            if (m_client_connection == 1)
+            if (m_client_connection == (int)LoginStatus.LOGIN)
                 ClientOnline();
         }
-        if (m_client_connection != 1)
+        if (m_client_connection != (int)LoginStatus.LOGIN)
             return;
 
         //数据更新
@@ -140,7 +140,7 @@ public class SupplyWidget : MonoBehaviour
     {
 
         // Team 1 uses stations 1 and 2, any other team uses 3 and 4.
-        if (m_data.ClientTeamID == 1)
+        if (m_data.ClientTeamID == TeamIDType.TeamRed)
         {
             leftIndex = 1;
             rightIndex = 2;

@@ -52,7 +52,7 @@ public class TabRobotInfo : MonoBehaviour
     #region 更新刷新血量
     private void UpdateHP()
     {
-        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != 1 )
+        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != (int)LoginStatus.LOGIN )
         {
             cur_hp = 0;
             txt_hp.text = string.Empty;
@@ -83,7 +83,7 @@ public class TabRobotInfo : MonoBehaviour
     private void UpdateFrame()
     {
         txt_name.color = color_normalName;
-        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != 1)
+        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             img_frame.color = Color.gray;
         }
@@ -114,7 +114,7 @@ public class TabRobotInfo : MonoBehaviour
     #region 刷新角色等级图片
     private void UpdateLevel()
     {
-        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != 1)
+        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             if (level != null)
             {
@@ -145,7 +145,7 @@ public class TabRobotInfo : MonoBehaviour
     #region 刷新角色头像
     private void UpdateHead()
     {
-        if (m_data.robotsData[robotid].robotStatus.connState == false|| m_data.LoginStatus != 1)
+        if (m_data.robotsData[robotid].robotStatus.connState == false|| m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             img_head.spriteName = "No_connection";
             return;
@@ -154,15 +154,15 @@ public class TabRobotInfo : MonoBehaviour
         {
             switch (m_data.robotsData[robotid].robotType)
             {
-                case 2:
+                case RobotType.ROBOT_TYPE_HERO:
                     img_head.spriteName = "Gray_hero_head"; break;
-                case 1:
+                case RobotType.ROBOT_TYPE_INFANTRY:
                     img_head.spriteName = "Gray_infantry_head"; break;
-                case 3:
+                case RobotType.ROBOT_TYPE_SAPPER:
                     img_head.spriteName = "Gray_sapper_head"; break;
-                case 4:
+                case RobotType.ROBOT_TYPE_SENTRY:
                     img_head.spriteName = "Gray_sentry_head"; break;
-                case 5:
+                case RobotType.ROBOT_TYPE_PLANE:
                     img_head.spriteName = "Gray_plane_head"; break;
             }
         }
@@ -170,15 +170,15 @@ public class TabRobotInfo : MonoBehaviour
         {
             switch (m_data.robotsData[robotid].robotType)
             {
-                case 2:
+                case RobotType.ROBOT_TYPE_HERO:
                     img_head.spriteName = "Red_hero_head"; break;
-                case 1:
+                case RobotType.ROBOT_TYPE_INFANTRY:
                     img_head.spriteName = "Red_infantry_head"; break;
-                case 3:
+                case RobotType.ROBOT_TYPE_SAPPER:
                     img_head.spriteName = "Red_sapper_head"; break;
-                case 4:
+                case RobotType.ROBOT_TYPE_SENTRY:
                     img_head.spriteName = "Red_sentry_head"; break;
-                case 5:
+                case RobotType.ROBOT_TYPE_PLANE:
                     img_head.spriteName = "Red_plane_head"; break;
             }
         }
@@ -186,15 +186,15 @@ public class TabRobotInfo : MonoBehaviour
         {
             switch (m_data.robotsData[robotid].robotType)
             {
-                case 2:
+                case RobotType.ROBOT_TYPE_HERO:
                     img_head.spriteName = "Blue_hero_head"; break;
-                case 1:
+                case RobotType.ROBOT_TYPE_INFANTRY:
                     img_head.spriteName = "Blue_infantry_head"; break;
-                case 3:
+                case RobotType.ROBOT_TYPE_SAPPER:
                     img_head.spriteName = "Blue_sapper_head"; break;
-                case 4:
+                case RobotType.ROBOT_TYPE_SENTRY:
                     img_head.spriteName = "Blue_sentry_head"; break;
-                case 5:
+                case RobotType.ROBOT_TYPE_PLANE:
                     img_head.spriteName = "Blue_plane_head"; break;
             }
         }
@@ -204,7 +204,7 @@ public class TabRobotInfo : MonoBehaviour
     #region 刷新角色状态(是否存活)
     private void UpdateRobotState()
     {
-        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != 1)
+        if (m_data.robotsData[robotid].robotStatus.connState == false || m_data.LoginStatus != (int)LoginStatus.LOGIN)
         {
             txt_hp.gameObject.SetActive(false);
             img_ban.gameObject.SetActive(false);
@@ -218,7 +218,7 @@ public class TabRobotInfo : MonoBehaviour
         {
             if (m_data.robotsData[robotid].robotStatus.survivalState == false)
             {
-                if (m_data.robotsData[robotid].robotStatus.deathSubState == 8)
+                if (m_data.robotsData[robotid].robotStatus.deathSubState == RobotDeathType.DeathByServerKill)
                 {
                     img_ban.gameObject.SetActive(true);
                     img_hp_back.gameObject.SetActive(false);

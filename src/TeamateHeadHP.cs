@@ -40,7 +40,7 @@ public class TeamateHeadHP : MonoBehaviour
             robotType = m_data.robotsData[robotid].robotType;
             switch (robotType)
             {
-                case 2:
+                case RobotType.RobotHero:
                     if (robotid <= 8)
                     {
                         hpslider.sprite = m_teamates.spHeroRedAlive;
@@ -51,7 +51,7 @@ public class TeamateHeadHP : MonoBehaviour
                     }
                     imgDead.sprite = m_teamates.spHeroDead;
                     break;
-                case 1:
+                case RobotType.RobotInfantry:
                     if (robotid <= 8)
                     {
                         hpslider.sprite = m_teamates.spInfantryRedAlive;
@@ -62,7 +62,7 @@ public class TeamateHeadHP : MonoBehaviour
                     }
                     imgDead.sprite = m_teamates.spInfantryDead;
                     break;
-                case 3:
+                case RobotType.RobotEngineering:
                     if (robotid <= 8)
                     {
                         hpslider.sprite = m_teamates.spSapperRedAlive;
@@ -74,7 +74,7 @@ public class TeamateHeadHP : MonoBehaviour
                     imgDead.sprite = m_teamates.spSapperDead;
                     break;
                 // Type 5 reuses the sapper sprites.
-                case 5:
+                case RobotType.RobotUnmanned:
                     if (robotid <= 8)
                     {
                         hpslider.sprite = m_teamates.spSapperRedAlive;

@@ -158,7 +158,7 @@ public class VideoSerialPortThread : WorkerThread
 						
 			// 检测端口设备
 			OnCheckDeviceNodes();
-			SendVideoProto(9, 97, 0, null, 0);
+			SendVideoProto(9, Video2019ProtoIDConvertor.KeepAliveCmdID, 0, null, 0);
 		}
 	}
 	
