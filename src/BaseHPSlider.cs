@@ -88,7 +88,7 @@ public class BaseHPSlider : MonoBehaviour {
                 {
                     // The cast to float keeps the division fractional. For example, 1500/2000
                     // gives 0.75.
-                    hpslider.fillAmount = ((float)(m_hp / (float)m_data.robotsData[8].fixHP));
+                    hpslider.fillAmount = m_hp / (float)m_data.robotsData[8].fixHP;
                 }
             }
         }
@@ -104,7 +104,7 @@ public class BaseHPSlider : MonoBehaviour {
                 }
                 else
                 {
-                    hpslider.fillAmount = ((float)(m_hp / (float)m_data.robotsData[18].fixHP));
+                    hpslider.fillAmount = m_hp / (float)m_data.robotsData[18].fixHP;
                 }
             }
         }

@@ -675,7 +675,7 @@ public class BattlePanel : MonoBehaviour
     void OnFirstBlood(RecvProtoEvent ev)
     {
         first_blood proto = (first_blood)ev.proto;
-        byte robotId = (byte)proto.robotID;
+        byte robotId = proto.robotID;
     }
 
     void OnRobotDeath(RecvProtoEvent ev)

@@ -57,7 +57,7 @@ public class SupplyDataItem
             {
                 continue;
             }
-            rfid.Add((int)supply.rfid_robotIdArr[i]);
+            rfid.Add(supply.rfid_robotIdArr[i]);
         }
         if (rfid.Count == 0)
         {

@@ -40,13 +40,11 @@ public class TopWidget : MonoBehaviour
         arr_blue = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            GameObject obj = Instantiate(prefab_redInfo, grid_red, false);
-            arr_red[i] = obj;
+            arr_red[i] = Instantiate(prefab_redInfo, grid_red, false);
             arr_red[i].GetComponent<HeadShootInfo>().SetSlotBaseInfo(i + 1);
 
 
-            GameObject obj1 = Instantiate(prefab_blueInfo, grid_blue, false);
-            arr_blue[i] = obj1;
+            arr_blue[i] = Instantiate(prefab_blueInfo, grid_blue, false);
             arr_blue[i].GetComponent<HeadShootInfo>().SetSlotBaseInfo(i + 11);
 
         }

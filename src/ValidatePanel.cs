@@ -103,13 +103,11 @@ public class ValidatePanel : MonoBehaviour
         arr_blue = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            GameObject obj = Instantiate(prefab_red, grid_red, false);
-            arr_red[i] = obj;
+            arr_red[i] = Instantiate(prefab_red, grid_red, false);
             arr_red[i].GetComponent<ValidateRobotInfo>().SetSlotBaseInfo(i + 1);
 
 
-            GameObject obj1 = Instantiate(prefab_blue, grid_blue, false);
-            arr_blue[i] = obj1;
+            arr_blue[i] = Instantiate(prefab_blue, grid_blue, false);
             arr_blue[i].GetComponent<ValidateRobotInfo>().SetSlotBaseInfo(i + 11);
 
         }

@@ -188,8 +188,7 @@ public class VideoSerialPortThread : WorkerThread
 	
 	private void OnOpenPort(VideoOpenSerialPortEvent ev)
 	{
-		string portname = ev.portname;
-		OpenPort(portname);
+		OpenPort(ev.portname);
 	}
 	
 	private void OpenPort(string portname)
@@ -327,13 +326,13 @@ public class VideoSerialPortThread : WorkerThread
 			}
 			
 			
-			int packagelen = (int)header.sof.v1.Length;
+			int packagelen = header.sof.v1.Length;
 			// CRC16 校验
-			ushort checkSum = CRCCheck_VideoSerialPort.GetCRC16(m_cache, (int)header.sof.v1.Length - 2);
+			ushort checkSum = CRCCheck_VideoSerialPort.GetCRC16(m_cache, header.sof.v1.Length - 2);
 			// A frame that fails CRC16 is still dropped whole below, without searching inside it
 			// for another 0x55.
-			if ((ushort)(checkSum & 0x00ff) == m_cache[(int)header.sof.v1.Length - 2] &&
-				(ushort)((checkSum >> 8) & 0x00ff) == m_cache[(int)header.sof.v1.Length - 1])
+			if ((ushort)(checkSum & 0x00ff) == m_cache[header.sof.v1.Length - 2] &&
+				(ushort)((checkSum >> 8) & 0x00ff) == m_cache[header.sof.v1.Length - 1])
 			{
 				byte[] package = new byte[packagelen-13];
 				Array.Copy(m_cache, 11, package, 0, packagelen-13);
